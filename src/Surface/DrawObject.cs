@@ -1,0 +1,9 @@
+namespace NumberPlaceMakerForm
+{
+    public enum DrawObject
+    {
+        Default,
+        Navigation,
+        PlayMode,
+    }
+}

@@ -1,0 +1,13 @@
+namespace NumberPlaceMakerForm
+{
+    public enum FormState
+    {
+        Default,
+        Creating,
+        Examining,
+        Input,
+        Processing,
+        Navigation,
+        PlayMode,
+    }
+}

@@ -1,0 +1,9 @@
+namespace NumberPlaceMakerForm
+{
+    public enum InputResult
+    {
+        Success,
+        NotChanged,
+        Error
+    }
+}

@@ -1,0 +1,4 @@
+namespace NumberPlaceMakerForm.Surface
+{
+    public enum TurplesType { Hidden, Naked }
+}

@@ -1,0 +1,4 @@
+namespace NumberPlaceMakerForm.TechniqueSetting
+{
+    public enum LinkTechNames { Xchain, XYchain, AIC, ALSALCChain }
+}
