@@ -261,7 +261,7 @@ namespace NumberPlaceMakerForm.Surface
             }
             private set
             {
-                if (DW.CurrentFormState != FormState.NumberPlaceMaker && DW.CurrentFormState != FormState.PlayMode)
+                if (DW.CurrentFormState != FormState.Default && DW.CurrentFormState != FormState.PlayMode)
                 {
                     return;
                 }

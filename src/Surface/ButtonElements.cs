@@ -1,4 +1,3 @@
-using NumberPlaceMakerForm.Language;
 using NumberPlaceMakerForm.Surface.ALSSystem;
 using NumberPlaceMakerForm.SurfaceSetting;
 

@@ -1,5 +1,3 @@
-using NumberPlaceMakerForm.BasicMotion;
-using NumberPlaceMakerForm.Language;
 using NumberPlaceMakerForm.Surface.Navigation;
 using NumberPlaceMakerForm.SurfaceSetting;
 

@@ -1,4 +1,3 @@
-using NumberPlaceMakerForm.Language;
 
 namespace NumberPlaceMakerForm.Surface
 {

@@ -96,7 +96,7 @@ namespace NumberPlaceMakerForm.Surface.ALSSystem
 
             CreateNavigationDataShowVersion(ND, nALSALCNumber);
             //ナビゲーションの属性によって
-            if (OutputType == LinkNavigationType.ALCSRY)
+            if (OutputType == LinkNavigationType.ALSALC)
             {
                 //解説生成
                 ND.sTitle = "ALC形成解説";

@@ -185,7 +185,7 @@ namespace NumberPlaceMakerForm.Surface.ALSSystem
                     ND.AddButtonColor(tempG2, ColorSelector.SubColor_Blue);
                 }
                 //ナビゲーションの属性によって
-                if (OutputType == LinkNavigationType.ALCSRY)
+                if (OutputType == LinkNavigationType.ALSALC)
                 {
                     //解説生成
                     ND.sTitle = "ALCの形成(グルーピング)";
@@ -221,7 +221,7 @@ namespace NumberPlaceMakerForm.Surface.ALSSystem
                     OutputType = LinkNavigationType.ALSALC;
                 }
                 //ナビゲーションの属性によって
-                if (OutputType == LinkNavigationType.ALCSRY)
+                if (OutputType == LinkNavigationType.ALSALC)
                 {
                     //解説生成
                     ND.sTitle = "ALS形成解説";

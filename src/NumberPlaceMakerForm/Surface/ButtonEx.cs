@@ -4,7 +4,6 @@ using System.Linq;
 using System.Drawing;
 using NumberPlaceMakerForm.Tools;
 using NumberPlaceMakerForm.Surface.ALSSystem;
-using NumberPlaceMakerForm.Surface.PossibilityColor;
 using NumberPlaceMakerForm.Surface.Navigation;
 using NumberPlaceMakerForm.PlayMode;
 

@@ -1,8 +1,4 @@
-using NumberPlaceMakerForm.BasicMotion;
-using NumberPlaceMakerForm.Core;
-using NumberPlaceMakerForm.Log;
 using NumberPlaceMakerForm.Surface.Navigation;
-using NumberPlaceMakerForm.Technique.DirectTech;
 using NumberPlaceMakerForm.TechniqueSetting;
 
 

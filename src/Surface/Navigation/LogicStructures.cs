@@ -1,9 +1,4 @@
-using NumberPlaceMakerForm.BasicMotion;
-using NumberPlaceMakerForm.Core;
-using NumberPlaceMakerForm.Language;
-using NumberPlaceMakerForm.Log;
 using NumberPlaceMakerForm.Surface.ALSSystem;
-using NumberPlaceMakerForm.Technique.DirectTech;
 using NumberPlaceMakerForm.TechniqueSetting;
 
 

@@ -16,7 +16,7 @@ namespace NumberPlaceMakerForm.Surface
 
         public virtual bool bPossible
         {
-            get { return State != PossibilityObjectState.Impossible; }
+            get { return State != PossibilityObjectState.NotPossible; }
         }
         public abstract PossibilityObjectState State { get; protected set; }
         protected PossibilityObjectState _State = PossibilityObjectState.Possible;
@@ -63,7 +63,7 @@ namespace NumberPlaceMakerForm.Surface
         }
         public virtual void AddButton(ButtonElement BE, SmallSurface SS, ButtonAttribute attr)
         {
-            if (attr == ButtonAttribute.GeneralButton)
+            if (attr == ButtonAttribute.RealButton)
             {
                 if (arrButton[0] != null)
                 {
@@ -83,7 +83,7 @@ namespace NumberPlaceMakerForm.Surface
         }
         public ButtonElement GetButton(SmallSurface SS, ButtonAttribute attr)
         {
-            if (attr == ButtonAttribute.GeneralButton)
+            if (attr == ButtonAttribute.RealButton)
             {
                 if (arrButton[0] == null)
                 {

@@ -15,7 +15,7 @@ namespace NumberPlaceMakerForm.Tools
         /// <returns></returns>
         public static bool IsListSame<Type>
         (
-            IEnumerable<Type> ListA,
+            this IEnumerable<Type> ListA,
             IEnumerable<Type> ListB
         )
         {
@@ -55,7 +55,7 @@ namespace NumberPlaceMakerForm.Tools
         /// <returns></returns>
         public static bool IsListOverlap<T>
         (
-            IEnumerable<T> ListA,
+            this IEnumerable<T> ListA,
             IEnumerable<T> ListB
         )
         {
@@ -78,7 +78,7 @@ namespace NumberPlaceMakerForm.Tools
         /// <returns></returns>
         public static HashSet<T> GetListOverlap<T>
         (
-            IEnumerable<T> ListA,
+            this IEnumerable<T> ListA,
             IEnumerable<T> ListB
         )
         {
@@ -100,7 +100,7 @@ namespace NumberPlaceMakerForm.Tools
         /// <typeparam name="T"></typeparam>
         /// <param name="ObjectList"></param>
         /// <returns></returns>
-        public static string ListToString<T>(IEnumerable<T> ObjectList)
+        public static string ListToString<T>(this IEnumerable<T> ObjectList)
         {
             var result = new StringBuilder();
             for (int i = 0; i < ObjectList.Count(); i++)
@@ -121,7 +121,7 @@ namespace NumberPlaceMakerForm.Tools
         /// <param name="ObjectList"></param>
         /// <param name="nCount"></param>
         /// <returns></returns>
-        public static List<T[]> TypeMatch<T>(IEnumerable<T> ObjectList, int nCount)
+        public static List<T[]> TypeMatch<T>(this IEnumerable<T> ObjectList, int nCount)
         {
             if (nCount > ObjectList.Count())
             {

@@ -128,7 +128,7 @@ namespace NumberPlaceMakerForm.Tools
         /// ButtonList中のすべてのButtonExに共通するGroupを戻す
         /// </summary>
         /// <returns></returns>
-        static public HashSet<Group> GetOverlapGroupList(IEnumerable<ButtonEx> ButtonList)
+        static public HashSet<Group> GetOverlapGroupList(this IEnumerable<ButtonEx> ButtonList)
         {
             var OverlapGroupList = new HashSet<Group>();
             if (ButtonList.Count() == 0)

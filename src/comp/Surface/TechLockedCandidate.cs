@@ -37,7 +37,7 @@ namespace NumberPlaceMakerForm.TechniqueSetting
 
         public override InputResult Execute(BigSurface BS, bool bNavigation, bool bOutput, bool bAlert)
         {
-            return BS.LockedCandidate(2, bNavigation, bOutput, bAlert);
+            return BS.LockedCandidate(3, bNavigation, bOutput, bAlert);
         }
     }
 

@@ -287,7 +287,7 @@ namespace NumberPlaceMakerForm.SurfaceSetting
         {
             get
             {
-                if (_SurfaceType == SurfaceTypeEnum.NoDefine)
+                if (_SurfaceType == SurfaceTypeEnum.NotDefined)
                 {
                     if (nSize == 4 || nSize == 9 || nSize == 16 || nSize == 25)
                     {
@@ -302,12 +302,12 @@ namespace NumberPlaceMakerForm.SurfaceSetting
                                     break;
                                 }
                             }
-                            if (_SurfaceType != SurfaceTypeEnum.NoDefine)
+                            if (_SurfaceType != SurfaceTypeEnum.NotDefined)
                             {
                                 break;
                             }
                         }
-                        if (_SurfaceType == SurfaceTypeEnum.NoDefine)
+                        if (_SurfaceType == SurfaceTypeEnum.NotDefined)
                         {
                             _SurfaceType = SurfaceTypeEnum.Default;
                         }

@@ -409,7 +409,7 @@ namespace NumberPlaceMakerForm.Surface
     public class CrossGroup : Group
     {
         public CrossGroup(SmallSurface SS, List<ButtonEx> ButtonList, int nCrossGroupNumber)
-            : base(SS, ButtonList, CreateNumberButton(SS, ButtonList, nCrossGroupNumber == 0 ? ButtonAttribute.CrossOneGroup : ButtonAttribute.CrossTwoGroup))
+            : base(SS, ButtonList, CreateNumberButton(SS, ButtonList, nCrossGroupNumber == 0 ? ButtonAttribute.CrossNumberButtonA : ButtonAttribute.CrossNumberButtonB))
         {
 
             foreach (ButtonEx bx in ButtonList) { bx.SetCrossGroup(this); }

@@ -63,7 +63,7 @@ namespace NumberPlaceMakerForm.Surface
                 int n = 0;
                 foreach (PossibilityBase pb in arrPossibility)
                 {
-                    if (((PossibilityObject)pb).State != PossibilityObjectState.Disable) { n++; }
+                    if (((PossibilityObject)pb).State != PossibilityObjectState.NotPossible) { n++; }
                 }
                 return n;
             }
