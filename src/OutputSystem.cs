@@ -13,6 +13,7 @@ namespace NumberPlaceMakerForm
     {
         public OutputSystem()
         {
+            InitializeComponent();
             this.nMargin = 5;
             this.nBigButtonSize = 40;
             this.BigFont = new Font("MS UI Gothic", 25, FontStyle.Bold);
