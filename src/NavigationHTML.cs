@@ -1,0 +1,156 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Text;
+
+using NumberPlaceMakerForm.Surface;
+using NumberPlaceMakerForm.Surface.Navigation;
+
+namespace NumberPlaceMakerForm
+{
+    //the navigation written to an HTML file, the twin of NavigationWindow
+    public class NavigationHTML : INavigationElement
+    {
+        BigSurface BS;
+        OutputSystem OS;
+        SaveNavigationSetting Setting;
+        string sFolderName;
+        string sBaseName;
+        StringBuilder sb;
+        int nStep;
+
+        //current navigation data
+        public NavigationData CurrentND { get; set; }
+
+        //whether or not need more time to examine what will be the next navigation
+        public bool bRecalculate { get; set; }
+
+        public bool bShowDetailInNavigation { get; set; }
+
+        //the constructor makes the whole site
+        public NavigationHTML(SaveNavigationSetting Setting, string sFileName, DefaultWindow DW)
+        {
+            this.BS = DW.BS;
+            this.OS = DW.GetOutputSystem();
+            this.Setting = Setting;
+            this.CurrentND = null;
+            this.bRecalculate = false;
+            this.bShowDetailInNavigation = Setting.bShowDetailInNavigation;
+            this.sFolderName = Path.GetDirectoryName(Path.GetFullPath(sFileName));
+            this.sBaseName = Path.GetFileNameWithoutExtension(sFileName);
+            this.nStep = 0;
+
+            if (this.BS.StartNavigation2() == InputResult.Error)
+            {
+                return;
+            }
+
+            this.sb = new StringBuilder();
+            this.sb.Append("<?xml version=\"1.0\" encoding=\"UTF-8\"?>\r\n");
+            this.sb.Append("<!DOCTYPE html PUBLIC \"-//W3C//DTD XHTML 1.0 Transitional//EN\" \"http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd\">\r\n");
+            this.sb.Append("<html xmlns=\"http://www.w3.org/1999/xhtml\">\r\n");
+            this.sb.Append("\t<head>\r\n");
+            this.sb.Append("\t\t<meta content=\"ja\" http-equiv=\"Content-Language\" />\r\n");
+            this.sb.Append("\t\t<meta content=\"text/html; charset=utf-8\" http-equiv=\"Content-Type\" />\r\n");
+            this.sb.Append("\t\t<link href=\"NumberPlaceDesign.css\" rel=\"stylesheet\" type=\"text/css\" />\r\n");
+            this.sb.Append("\t\t<title>ナンプレ解説</title>\r\n");
+            this.sb.Append("\t</head>\r\n");
+            this.sb.Append("\t<body class=\"Default\">\r\n");
+
+            //the start board
+            DW.Invoke((Action)(() =>
+            {
+                this.OS.DrawAll();
+                this.OS.SaveCurrentBigImageAsPNG(this.GetImagePath(), Setting.bDeleteCandidate, Setting.ImageFormat);
+            }));
+            this.AppendStep("問題", "");
+
+            InputResult result;
+            while ((result = this.BS.NavigationShowNext2(this)) == InputResult.Success)
+            {
+                if (this.CurrentND == null)
+                {
+                    continue;
+                }
+                this.nStep++;
+                DW.Invoke((Action)(() =>
+                {
+                    this.OS.DrawNavigation(this.CurrentND);
+                    this.CurrentND.BigBitmap.Save(this.GetImagePath(), Setting.ImageFormat);
+                }));
+                this.AppendStep(this.nStep.ToString() + ". " + this.CurrentND.sTitle, this.CurrentND.sContent);
+            }
+
+            if (result == InputResult.NotChanged)
+            {
+                //the last part: the board where the navigation stops
+                this.nStep++;
+                DW.Invoke((Action)(() =>
+                {
+                    this.OS.DrawAll();
+                    this.OS.SaveCurrentBigImageAsPNG(this.GetImagePath(), false, Setting.ImageFormat);
+                }));
+                if (this.BS.bSolved)
+                {
+                    this.AppendStep("解答", "ナンプレの解が得られました。");
+                }
+                else
+                {
+                    this.AppendStep("解析終了", "現在の解法で解析できるのはここまでです。");
+                }
+                this.sb.Append("\t\t<p class=\"FontTypeSmall\">このファイルは、ナンプレメーカーによって作成されました。</p>\r\n");
+                this.sb.Append("\t</body>\r\n");
+                this.sb.Append("</html>");
+                using (StreamWriter writer = new StreamWriter(sFileName))
+                {
+                    writer.Write(this.sb.ToString());
+                }
+            }
+
+            //put the board back as NavigationWindow.EndNavigationProcess does
+            this.BS.ClearNDS();
+            DW.Invoke((Action)(() =>
+            {
+                this.OS.DrawAll();
+                this.OS.ClearTempImage();
+            }));
+        }
+
+        //the file name of the image of the current step
+        private string GetImageName()
+        {
+            return this.sBaseName + "_" + this.nStep.ToString("000") + this.Setting.sImageExtension;
+        }
+
+        private string GetImagePath()
+        {
+            return Path.Combine(this.sFolderName, this.GetImageName());
+        }
+
+        //write a step: the image and the explanation placed by the setting
+        private void AppendStep(string sTitle, string sContent)
+        {
+            string sImage = "<img src=\"" + WebUtility.HtmlEncode(this.GetImageName()) + "\" alt=\"" + WebUtility.HtmlEncode(sTitle) + "\" />";
+            string sText = "<p class=\"FontTypeTitle\">" + WebUtility.HtmlEncode(sTitle) + "</p><p class=\"FontTypeSmall\">"
+                + WebUtility.HtmlEncode(sContent).Replace("\n", "<br />") + "</p>";
+
+            this.sb.Append("\t\t<table class=\"TableStyle\" summary=\"" + WebUtility.HtmlEncode(sTitle) + "\">\r\n");
+            switch (this.Setting.ExplanationPosition)
+            {
+                case ExplanationPositionEnum.Right:
+                    this.sb.Append("\t\t\t<tr><td>" + sImage + "</td><td>" + sText + "</td></tr>\r\n");
+                    break;
+                case ExplanationPositionEnum.Left:
+                    this.sb.Append("\t\t\t<tr><td>" + sText + "</td><td>" + sImage + "</td></tr>\r\n");
+                    break;
+                case ExplanationPositionEnum.Top:
+                    this.sb.Append("\t\t\t<tr><td>" + sText + "</td></tr>\r\n\t\t\t<tr><td>" + sImage + "</td></tr>\r\n");
+                    break;
+                case ExplanationPositionEnum.Bottom:
+                    this.sb.Append("\t\t\t<tr><td>" + sImage + "</td></tr>\r\n\t\t\t<tr><td>" + sText + "</td></tr>\r\n");
+                    break;
+            }
+            this.sb.Append("\t\t</table>\r\n");
+        }
+    }
+}
