@@ -17,11 +17,6 @@ namespace NumberPlaceMakerForm
             this.DW = DW;
             this.arrQuestion = new int[9, 9];
             int i, j;
-            int size = 25, leftMargin = 20, topMargin = 20;
-            Bitmap bmp;
-            Graphics g;
-            Pen pen, boldPen;
-            Font font;
             for (i = 0; i < 9; i++)
             {
                 for (j = 0; j < 9; j++)
@@ -99,7 +94,22 @@ namespace NumberPlaceMakerForm
             }
 
 
-            //draw the bitmap of question analyzed.
+            //show the bitmap of question
+            Bitmap bmp = CreateQuestionBitmap(this.arrQuestion);
+            this.pictureBox1.Size = bmp.Size;
+            this.pictureBox1.Image = bmp;
+            this.pictureBox1.Invalidate();
+        }
+
+        //draw the bitmap of question analyzed.
+        public static Bitmap CreateQuestionBitmap(int[,] arrQuestion)
+        {
+            int i, j;
+            int size = 25, leftMargin = 20, topMargin = 20;
+            Bitmap bmp;
+            Graphics g;
+            Pen pen, boldPen;
+            Font font;
             bmp = new Bitmap(size * 9 + leftMargin * 2, size * 9 + topMargin * 2);
             g = Graphics.FromImage(bmp);
             g.FillRectangle(Brushes.White, 0, 0, bmp.Width, bmp.Height);
@@ -123,22 +133,18 @@ namespace NumberPlaceMakerForm
             {
                 for (j = 0; j < 9; j++)
                 {
-                    if (this.arrQuestion[i, j] != 0)
+                    if (arrQuestion[i, j] != 0)
                     {
-                        g.DrawString(this.arrQuestion[i, j].ToString(), font, Brushes.Black,new PointF(leftMargin+size*i+5,topMargin+size*j+3));
+                        g.DrawString(arrQuestion[i, j].ToString(), font, Brushes.Black,new PointF(leftMargin+size*i+5,topMargin+size*j+3));
                     }
                 }
             }
             g.Dispose();
 
-            //show the bitmap of question
-            this.pictureBox1.Size = bmp.Size;
-            this.pictureBox1.Image = bmp;
-            this.pictureBox1.Invalidate();
-
             pen.Dispose();
             g.Dispose();
             font.Dispose();
+            return bmp;
         }
 
         private void button1_Click(object sender, EventArgs e)
