@@ -656,13 +656,13 @@ namespace NumberPlaceMakerForm.Surface
         {
             if (this.pAbsoluteLocation.X != ((ButtonEx)obj).pAbsoluteLocation.X)
             {
-                return -1;
+                return this.pAbsoluteLocation.X < ((ButtonEx)obj).pAbsoluteLocation.X ? -1 : 1;
             }
             if (this.pAbsoluteLocation.Y != ((ButtonEx)obj).pAbsoluteLocation.Y)
             {
-                return -1;
+                return this.pAbsoluteLocation.Y < ((ButtonEx)obj).pAbsoluteLocation.Y ? -1 : 1;
             }
-            return 1;
+            return 0;
         }
 
         public List<Group> GetAllGoupList()
