@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Net;
 using System.Text;
 
 using NumberPlaceMakerForm.Surface;
@@ -105,6 +104,7 @@ namespace NumberPlaceMakerForm
                 {
                     writer.Write(this.sb.ToString());
                 }
+                DW.HtmlDesignWindow.CreateCss(this.sFolderName);
             }
 
             //put the board back as NavigationWindow.EndNavigationProcess does
@@ -130,11 +130,10 @@ namespace NumberPlaceMakerForm
         //write a step: the image and the explanation placed by the setting
         private void AppendStep(string sTitle, string sContent)
         {
-            string sImage = "<img src=\"" + WebUtility.HtmlEncode(this.GetImageName()) + "\" alt=\"" + WebUtility.HtmlEncode(sTitle) + "\" />";
-            string sText = "<p class=\"FontTypeTitle\">" + WebUtility.HtmlEncode(sTitle) + "</p><p class=\"FontTypeSmall\">"
-                + WebUtility.HtmlEncode(sContent).Replace("\n", "<br />") + "</p>";
+            string sImage = "<img src=\"" + this.GetImageName() + "\" alt=\"" + sTitle + "\" />";
+            string sText = "<p class=\"FontTypeTitle\">" + sTitle + "</p><p class=\"FontTypeSmall\">" + sContent.Replace("\n", "<br />") + "</p>";
 
-            this.sb.Append("\t\t<table class=\"TableStyle\" summary=\"" + WebUtility.HtmlEncode(sTitle) + "\">\r\n");
+            this.sb.Append("\t\t<table class=\"TableStyle\" summary=\"" + sTitle + "\">\r\n");
             switch (this.Setting.ExplanationPosition)
             {
                 case ExplanationPositionEnum.Right:
