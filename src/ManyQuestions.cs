@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Drawing;
 using System.IO;
 using System.Text;
@@ -29,7 +30,7 @@ namespace NumberPlaceMakerForm
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.StartPosition = FormStartPosition.CenterScreen;
-            this.ClientSize = new Size(400, 110);
+            this.ClientSize = new Size(400, 120);
 
             this.Controls.Add(new Label { Text = "作成する問題数", Location = new Point(12, 15), AutoSize = true });
             this.NumberOfQuestionsUpDown = new NumericUpDown { Location = new Point(120, 12), Width = 60, Minimum = 1, Maximum = 100, Value = 5 };
@@ -38,7 +39,7 @@ namespace NumberPlaceMakerForm
             this.Controls.Add(new Label { Text = "出力フォルダ", Location = new Point(12, 45), AutoSize = true });
             this.FolderTextBox = new TextBox { Location = new Point(120, 42), Width = 190, Text = Settings.Default.HTMLFolderName };
             this.Controls.Add(this.FolderTextBox);
-            Button BrowseButton = new Button { Text = "参照...", Location = new Point(315, 41), Size = new Size(75, 23) };
+            Button BrowseButton = new Button { Text = "参照...", Location = new Point(315, 38), Size = new Size(75, 30) };
             BrowseButton.Click += (sender, e) =>
             {
                 FolderBrowserDialog FBD = new FolderBrowserDialog();
@@ -50,10 +51,10 @@ namespace NumberPlaceMakerForm
             };
             this.Controls.Add(BrowseButton);
 
-            this.CreateButton = new Button { Text = "作成", Location = new Point(234, 77), Size = new Size(75, 23) };
+            this.CreateButton = new Button { Text = "作成", Location = new Point(234, 80), Size = new Size(75, 30) };
             this.CreateButton.Click += (sender, e) => { this.CreateButton_Click(); };
             this.Controls.Add(this.CreateButton);
-            Button CancelButton = new Button { Text = "キャンセル", Location = new Point(315, 77), Size = new Size(75, 23) };
+            Button CancelButton = new Button { Text = "キャンセル", Location = new Point(315, 80), Size = new Size(75, 30) };
             CancelButton.Click += (sender, e) => { this.Close(); };
             this.Controls.Add(CancelButton);
         }
@@ -67,6 +68,11 @@ namespace NumberPlaceMakerForm
                 return;
             }
             Settings.Default.HTMLFolderName = sFolderName;
+            //Monoは既定値のままの設定を空で保存するため、全ての設定に値を入れてから保存する
+            foreach (SettingsProperty Property in Settings.Default.Properties)
+            {
+                Settings.Default[Property.Name] = Settings.Default[Property.Name];
+            }
             Settings.Default.Save();
 
             int nNumberOfQuestions = (int)this.NumberOfQuestionsUpDown.Value;

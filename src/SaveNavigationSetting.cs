@@ -36,7 +36,7 @@ namespace NumberPlaceMakerForm
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.StartPosition = FormStartPosition.CenterParent;
-            this.ClientSize = new Size(300, 170);
+            this.ClientSize = new Size(300, 175);
 
             this.Controls.Add(new Label { Text = "説明文の位置", Location = new Point(12, 15), AutoSize = true });
             this.PositionComboBox = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(130, 12), Width = 150 };
@@ -56,7 +56,7 @@ namespace NumberPlaceMakerForm
             this.DeleteCandidateCheckBox = new CheckBox { Text = "最初の画像では候補を表示しない", Location = new Point(12, 97), AutoSize = true };
             this.Controls.Add(this.DeleteCandidateCheckBox);
 
-            Button OKButton = new Button { Text = "OK", Location = new Point(205, 132), Size = new Size(75, 23) };
+            Button OKButton = new Button { Text = "OK", Location = new Point(205, 133), Size = new Size(75, 30) };
             OKButton.Click += (sender, e) => { this.Close(); };
             this.Controls.Add(OKButton);
             this.AcceptButton = OKButton;
