@@ -30,21 +30,21 @@ namespace NumberPlaceMakerForm.OCR
             {
                 Image = SourceImage,
                 SizeMode = PictureBoxSizeMode.Zoom,
-                Location = new Point(12, 24),
+                Location = new Point(12, 30),
                 Size = ResultImage.Size,
                 BorderStyle = BorderStyle.FixedSingle
             });
             this.Controls.Add(new Label { Text = "下のように数字が入力されます。", Location = new Point(ResultImage.Width + 24, 9), AutoSize = true });
-            this.Controls.Add(new PictureBox { Image = ResultImage, Location = new Point(ResultImage.Width + 24, 24), Size = ResultImage.Size });
+            this.Controls.Add(new PictureBox { Image = ResultImage, Location = new Point(ResultImage.Width + 24, 30), Size = ResultImage.Size });
 
-            Button OKButton = new Button { Text = "OK", Location = new Point(ResultImage.Width * 2 - 138, ResultImage.Height + 32), Size = new Size(75, 30) };
+            Button OKButton = new Button { Text = "OK", Location = new Point(ResultImage.Width * 2 - 138, ResultImage.Height + 38), Size = new Size(75, 30) };
             OKButton.Click += OKButton_Click;
             this.Controls.Add(OKButton);
-            Button BuCancelButton = new Button { Text = "キャンセル", Location = new Point(ResultImage.Width * 2 - 57, ResultImage.Height + 32), Size = new Size(75, 30) };
+            Button BuCancelButton = new Button { Text = "キャンセル", Location = new Point(ResultImage.Width * 2 - 57, ResultImage.Height + 38), Size = new Size(75, 30) };
             BuCancelButton.Click += (sender, e) => { this.Close(); };
             this.Controls.Add(BuCancelButton);
 
-            this.ClientSize = new Size(ResultImage.Width * 2 + 36, ResultImage.Height + 72);
+            this.ClientSize = new Size(ResultImage.Width * 2 + 36, ResultImage.Height + 78);
         }
 
         private void OKButton_Click(object sender, EventArgs e)
