@@ -100,13 +100,7 @@ namespace NumberPlaceMakerForm
             Settings S = Settings.Default;
 
             StringBuilder sb = new StringBuilder();
-            sb.Append("<?xml version=\"1.0\" encoding=\"UTF-8\"?>\r\n");
-            sb.Append("<!DOCTYPE html PUBLIC \"-//W3C//DTD XHTML 1.0 Transitional//EN\" \"http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd\">\r\n");
-            sb.Append("<html xmlns=\"http://www.w3.org/1999/xhtml\">\r\n");
-            sb.Append("\t<head>\r\n");
-            sb.Append("\t\t<meta content=\"ja\" http-equiv=\"Content-Language\" />\r\n");
-            sb.Append("\t\t<meta content=\"text/html; charset=utf-8\" http-equiv=\"Content-Type\" />\r\n");
-            sb.Append("\t\t<link href=\"NumberPlaceDesign.css\" rel=\"stylesheet\" type=\"text/css\" />\r\n");
+            BigSurface.AppendHTMLHead(sb);
             sb.Append("\t\t<title>ナンプレ問題集</title>\r\n");
             sb.Append("\t</head>\r\n");
             sb.Append("\t<body class=\"Default\">\r\n");

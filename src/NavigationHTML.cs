@@ -45,13 +45,7 @@ namespace NumberPlaceMakerForm
             }
 
             this.sb = new StringBuilder();
-            this.sb.Append("<?xml version=\"1.0\" encoding=\"UTF-8\"?>\r\n");
-            this.sb.Append("<!DOCTYPE html PUBLIC \"-//W3C//DTD XHTML 1.0 Transitional//EN\" \"http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd\">\r\n");
-            this.sb.Append("<html xmlns=\"http://www.w3.org/1999/xhtml\">\r\n");
-            this.sb.Append("\t<head>\r\n");
-            this.sb.Append("\t\t<meta content=\"ja\" http-equiv=\"Content-Language\" />\r\n");
-            this.sb.Append("\t\t<meta content=\"text/html; charset=utf-8\" http-equiv=\"Content-Type\" />\r\n");
-            this.sb.Append("\t\t<link href=\"NumberPlaceDesign.css\" rel=\"stylesheet\" type=\"text/css\" />\r\n");
+            BigSurface.AppendHTMLHead(this.sb);
             this.sb.Append("\t\t<title>ナンプレ解説</title>\r\n");
             this.sb.Append("\t</head>\r\n");
             this.sb.Append("\t<body class=\"Default\">\r\n");

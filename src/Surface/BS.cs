@@ -1728,9 +1728,11 @@ namespace NumberPlaceMakerForm.Surface
 
         #region HTML出力
 
-        public void CreateHTML(int nQuestionNumber, bool bOutputQuestion, bool bOutputAnswer, string sFileName)
+        /// <summary>
+        /// HTMLファイルの先頭からスタイルシートの指定までを追加します。
+        /// </summary>
+        public static void AppendHTMLHead(StringBuilder sb)
         {
-            StringBuilder sb = new StringBuilder();
             sb.Append("<?xml version=\"1.0\" encoding=\"UTF-8\"?>\r\n");
             sb.Append("<!DOCTYPE html PUBLIC \"-//W3C//DTD XHTML 1.0 Transitional//EN\" \"http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd\">\r\n");
             sb.Append("<html xmlns=\"http://www.w3.org/1999/xhtml\">\r\n");
@@ -1738,6 +1740,12 @@ namespace NumberPlaceMakerForm.Surface
             sb.Append("\t\t<meta content=\"ja\" http-equiv=\"Content-Language\" />\r\n");
             sb.Append("\t\t<meta content=\"text/html; charset=utf-8\" http-equiv=\"Content-Type\" />\r\n");
             sb.Append("\t\t<link href=\"NumberPlaceDesign.css\" rel=\"stylesheet\" type=\"text/css\" />\r\n");
+        }
+
+        public void CreateHTML(int nQuestionNumber, bool bOutputQuestion, bool bOutputAnswer, string sFileName)
+        {
+            StringBuilder sb = new StringBuilder();
+            AppendHTMLHead(sb);
             if (bOutputQuestion & bOutputAnswer)
             {
                 if (nQuestionNumber == 0)
