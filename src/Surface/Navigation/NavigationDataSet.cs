@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace NumberPlaceMakerForm.Surface.Navigation
 {
@@ -59,10 +61,18 @@ namespace NumberPlaceMakerForm.Surface.Navigation
         /// </summary>
         public InputResult ExecuteEO()
         {
+            return ExecuteInOrder(EOList.Select(EO => (Func<InputResult>)EO.Execute));
+        }
+
+        /// <summary>
+        /// 処理を順に実行する 最初のエラーで中断し、1つでも変更があればSuccess、なければNotChanged
+        /// </summary>
+        public static InputResult ExecuteInOrder(IEnumerable<Func<InputResult>> Orders)
+        {
             InputResult result = InputResult.NotChanged;
-            foreach (INewEditOrder EO in EOList)
+            foreach (Func<InputResult> Order in Orders)
             {
-                switch (EO.Execute())
+                switch (Order())
                 {
                     case InputResult.Error:
                         return InputResult.Error;

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace NumberPlaceMakerForm.Surface.Navigation
 {
@@ -42,19 +44,7 @@ namespace NumberPlaceMakerForm.Surface.Navigation
 
         public InputResult Execute()
         {
-            InputResult result = InputResult.NotChanged;
-            foreach (PossibilityBase PB in PBList)
-            {
-                switch (PB.Disable())
-                {
-                    case InputResult.Error:
-                        return InputResult.Error;
-                    case InputResult.Success:
-                        result = InputResult.Success;
-                        break;
-                }
-            }
-            return result;
+            return NavigationDataSet.ExecuteInOrder(PBList.Select(PB => (Func<InputResult>)PB.Disable));
         }
     }
     #endregion
