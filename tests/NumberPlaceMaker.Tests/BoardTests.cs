@@ -1,0 +1,99 @@
+using System.Linq;
+using NumberPlaceMakerForm;
+using NumberPlaceMakerForm.Surface;
+using Xunit;
+
+/// <summary>The main window, entering givens, the edit menu.</summary>
+public class BoardTests
+{
+    [Fact]
+    public void Start_ShowsAnEmptyNineByNineBoard()
+    {
+        var DW = UI.Start();
+        Assert.Equal(9, DW.BS.nSize);
+        Assert.Equal(new System.Drawing.Size(9, 9), DW.BS.SurfaceSize);
+        Assert.Equal(new string('0', 81), UI.Answers(DW));
+        Assert.Equal(FormState.Default, DW.CurrentFormState);
+        Assert.Equal(9 * 40 + 10, DW.GetOutputSystem().Image.Width);
+        DW.Close();
+    }
+
+    [Fact]
+    public void Givens_AreEnteredInTheSelectedCellMovedWithArrowsAndDeleted()
+    {
+        var DW = UI.Start();
+        var BS = DW.BS;
+        BS.SelectButton(0, 0);
+        BS.InputOutSide(4);
+        Assert.Equal(4, BS.arrButton[0, 0].nQuestion);
+        BS.ChangeSelection(ArrowDirections.Right);
+        Assert.Equal(1, BS.SelectedButton.pAbsoluteLocation.X);
+
+        // 4 is already in the row: refused with an alert
+        InputResult refused = InputResult.Success;
+        var alerts = UI.Answering(() => refused = BS.InputOutSide(4));
+        Assert.Equal(InputResult.Error, refused);
+        Assert.Equal(new[] { "入力エラー" }, alerts);
+        Assert.Equal(0, BS.arrButton[1, 0].nQuestion);
+
+        BS.InputOutSide(7);
+        BS.ChangeSelection(ArrowDirections.Left);
+        BS.InputOutSide(0);   // 消
+        Assert.Equal(0, BS.arrButton[0, 0].nQuestion);
+        Assert.Equal(7, BS.arrButton[1, 0].nQuestion);
+        Assert.True(BS.arrButton[0, 0].IsExist(4));
+
+        BS.ClearSelection();  // Esc
+        Assert.Null(BS.SelectedButton);
+        DW.Close();
+    }
+
+    [Fact]
+    public void UndoAndRedo_StepThroughTheEnteredGivens()
+    {
+        var DW = UI.Start();
+        var BS = DW.BS;
+        BS.SelectButton(0, 0);
+        BS.InputOutSide(4);
+        BS.SelectButton(1, 0);
+        BS.InputOutSide(7);
+
+        Assert.NotEqual(InputResult.Error, BS.Undo());
+        Assert.Equal(4, BS.arrButton[0, 0].nQuestion);
+        Assert.Equal(0, BS.arrButton[1, 0].nQuestion);
+        Assert.True(BS.IsOperationRedoPossible);
+
+        BS.Redo();
+        Assert.Equal(7, BS.arrButton[1, 0].nQuestion);
+        Assert.False(BS.IsOperationRedoPossible);
+        DW.Close();
+    }
+
+    [Fact]
+    public void ClearAll_EmptiesTheBoardAndItsHistory()
+    {
+        var DW = UI.Solved(UI.LockedCandidatePuzzle);
+        DW.BS.ClearAll();
+        Assert.Equal(new string('0', 81), UI.Answers(DW));
+        Assert.False(DW.BS.IsOperationUndoPossible);
+        DW.Close();
+    }
+
+    [Fact]
+    public void Clipboard_CopiedQuestionIsPastedOntoAnotherBoardAndSolved()
+    {
+        var source = UI.Solved(UI.LockedCandidatePuzzle);
+        string text = source.BS.GetQuestionString();
+        source.Close();
+
+        var DW = UI.Start();
+        var paste = new PasetFromClipBoardWindow(DW, text);
+        Assert.Equal(UI.LockedCandidatePuzzle.Count(c => c != '0'), paste.nNumberOfQuestions);
+        paste.Show();
+        UI.Find<System.Windows.Forms.Button>(paste, "OK").PerformClick();
+        UI.PumpUntil(() => DW.CurrentFormState == FormState.Default && DW.BS.bSolved);
+        Assert.Equal(UI.LockedCandidatePuzzle, UI.Givens(DW));
+        Assert.Equal(UI.LockedCandidateAnswer, UI.Answers(DW));
+        DW.Close();
+    }
+}
