@@ -51,11 +51,7 @@ namespace NumberPlaceMakerForm
             this.sb.Append("\t<body class=\"Default\">\r\n");
 
             //the start board
-            DW.Invoke((Action)(() =>
-            {
-                this.OS.DrawAll();
-                this.OS.SaveCurrentBigImageAsPNG(this.GetImagePath(), Setting.bDeleteCandidate, Setting.ImageFormat);
-            }));
+            this.SaveBoardImage(DW, Setting.bDeleteCandidate);
             this.AppendStep("問題", "");
 
             InputResult result;
@@ -78,11 +74,7 @@ namespace NumberPlaceMakerForm
             {
                 //the last part: the board where the navigation stops
                 this.nStep++;
-                DW.Invoke((Action)(() =>
-                {
-                    this.OS.DrawAll();
-                    this.OS.SaveCurrentBigImageAsPNG(this.GetImagePath(), false, Setting.ImageFormat);
-                }));
+                this.SaveBoardImage(DW, false);
                 if (this.BS.bSolved)
                 {
                     this.AppendStep("解答", "ナンプレの解が得られました。");
@@ -107,6 +99,16 @@ namespace NumberPlaceMakerForm
             {
                 this.OS.DrawAll();
                 this.OS.ClearTempImage();
+            }));
+        }
+
+        //save the board as the image of the current step
+        private void SaveBoardImage(DefaultWindow DW, bool bDeleteCandidate)
+        {
+            DW.Invoke((Action)(() =>
+            {
+                this.OS.DrawAll();
+                this.OS.SaveCurrentBigImageAsPNG(this.GetImagePath(), bDeleteCandidate, this.Setting.ImageFormat);
             }));
         }
 
