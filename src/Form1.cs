@@ -1523,8 +1523,12 @@ namespace NumberPlaceMakerForm
           //盤面形状が異なっていた場合に盤面を切り替える
           if(!SurfaceSettingData.IsSame(BS.SSD, XSC.SSD))
           {
-            BigSurface NewBS = XSC.GetBS(this);
-            SetNewBS(NewBS);
+            //盤面の切り替えはコントロールを操作するため，UIスレッドで行う
+            this.Invoke((Action)(() =>
+            {
+              BigSurface NewBS = XSC.GetBS(this);
+              SetNewBS(NewBS);
+            }));
             CurrentSSD = XSC.SSD;
           }
             //問題をセットする

@@ -328,16 +328,8 @@ namespace NumberPlaceMakerForm
             this.QAOutputImage = new Bitmap(this.QACurrentImage);
             this.PossibilityOutputImage = new Bitmap(this.PossibilityCurrentImage);
 
-            if (this.Mode == OutputMode.QuestionAndAnswer)
-            {
-                this.Image = this.QAOutputImage;
-                this.Size = this.BigPicBoxSize;
-            }
-            else
-            {
-                this.Image = this.PossibilityOutputImage;
-                this.Size = this.BigPicBoxSize;
-            }
+            this.ReviseImages();
+            this.Size = this.BigPicBoxSize;
 
             //プレイモード関連
             this.PossibilityImageForPlayMode = new Bitmap(this.nBigButtonSize, this.nBigButtonSize);

@@ -1,7 +1,9 @@
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using NumberPlaceMakerForm;
+using NumberPlaceMakerForm.Surface;
 using Xunit;
 
 /// <summary>出力 (HTML, image) and ファイル (XML).</summary>
@@ -9,23 +11,40 @@ public class OutputTests
 {
     static string TempDir() => Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
 
+    /// <summary>ファイル > 保存 into a new folder; returns the file.</summary>
+    static string SaveXml(DefaultWindow DW)
+    {
+        string file = Path.Combine(TempDir(), "board.xml");
+        UI.Answering(() =>
+        {
+            UI.Menu(DW, "ファイル", "保存");
+            UI.PumpUntil(() => File.Exists(file) && DW.CurrentFormState == FormState.Default);
+        }, f => UI.ChooseFile(f, file));
+        return file;
+    }
+
     [Fact]
-    public void Html_WritesQuestionAnswerScriptAndTheStylesheetBesideThem()
+    public void Html_WritesQuestionAnswerScriptAndTheDesignedStylesheetBesideThem()
     {
         var DW = UI.Solved(UI.LockedCandidatePuzzle);
         string dir = TempDir();
-        DW.BS.CreateHTML(0, true, false, Path.Combine(dir, "q.htm"));
-        DW.BS.CreateHTML(0, false, true, Path.Combine(dir, "a.htm"));
-        DW.BS.CreateScript(Path.Combine(dir, "s.htm"), 0);
-        DW.HtmlDesignWindow.CreateCss(dir);
+        UI.Answering(() => UI.Menu(DW, "出力", "HTMLファイル", "デザイン設定"), f =>
+        {
+            f.Controls.Find("BorderThick", true)[0].Text = "5";
+            UI.Find<Button>(f, "OK").PerformClick();
+        });
+        foreach (var item in new[] { "問題のみ", "解答のみ", "JavaScript" })
+        {
+            UI.Answering(() => UI.Menu(DW, "出力", "HTMLファイル", item), f => UI.ChooseFile(f, Path.Combine(dir, item + ".htm")));
+        }
 
-        string question = File.ReadAllText(Path.Combine(dir, "q.htm"));
+        string question = File.ReadAllText(Path.Combine(dir, "問題のみ.htm"));
         Assert.Contains("<title>ナンプレ問題</title>", question);
         Assert.Equal(UI.LockedCandidatePuzzle.Count(c => c != '0'), question.Split(new[] { "<span class=\"Question\">" }, System.StringSplitOptions.None).Length - 1);
         Assert.DoesNotContain("class=\"Answer\"", question);
-        Assert.Contains("class=\"Answer\"", File.ReadAllText(Path.Combine(dir, "a.htm")));
-        Assert.Contains("採点", File.ReadAllText(Path.Combine(dir, "s.htm")));
-        Assert.Contains("td.TdAll", File.ReadAllText(Path.Combine(dir, "NumberPlaceDesign.css")));
+        Assert.Contains("class=\"Answer\"", File.ReadAllText(Path.Combine(dir, "解答のみ.htm")));
+        Assert.Contains("採点", File.ReadAllText(Path.Combine(dir, "JavaScript.htm")));
+        Assert.Contains("border-top: 5px solid", File.ReadAllText(Path.Combine(dir, "NumberPlaceDesign.css")));
         DW.Close();
     }
 
@@ -48,12 +67,7 @@ public class OutputTests
     public void Xml_SavedBoardOpensOnAnotherBoardAndIsSolved()
     {
         var DW = UI.Solved(UI.LockedCandidatePuzzle);
-        string file = Path.Combine(TempDir(), "board.xml");
-        UI.Answering(() =>
-        {
-            UI.Menu(DW, "ファイル", "保存");
-            UI.PumpUntil(() => File.Exists(file) && DW.CurrentFormState == FormState.Default);
-        }, f => UI.ChooseFile(f, file));
+        string file = SaveXml(DW);
         DW.Close();
 
         var other = UI.Start();
@@ -64,6 +78,29 @@ public class OutputTests
         }, f => UI.ChooseFile(f, file));
         Assert.Equal(UI.LockedCandidatePuzzle, UI.Givens(other));
         Assert.Equal(UI.LockedCandidateAnswer, UI.Answers(other));
+        other.Close();
+    }
+
+    [Fact]
+    public void Drop_OpensASavedBoardOfAnotherShape()
+    {
+        var DW = UI.Start();
+        UI.Answering(() => UI.Menu(DW, "設定", "盤面形状設定"), f =>
+        {
+            UI.Find<ComboBox>(f).SelectedIndex = 2;   // 6x6
+            UI.Find<Button>(f, "OK").PerformClick();
+        });
+        DW.BS.SelectButton(0, 0);
+        DW.BS.InputOutSide(6);
+        string givens = UI.Givens(DW);
+        string file = SaveXml(DW);
+        DW.Close();
+
+        var other = UI.Start();
+        UI.Drop(other, file);
+        Assert.Equal(new Size(6, 6), other.BS.SurfaceSize);
+        Assert.Equal(givens, UI.Givens(other));
+        Assert.Equal(new Size(6 * 40 + 15, 6 * 40 + 15), UI.Find<Panel>(other).Size);   // the frame fits the new board
         other.Close();
     }
 }

@@ -2,9 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using NumberPlaceMakerForm;
+using NumberPlaceMakerForm.Surface;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -43,7 +45,7 @@ static class UI
         var sb = new System.Text.StringBuilder();
         for (int y = 0; y < DW.BS.SurfaceSize.Height; y++)
             for (int x = 0; x < DW.BS.SurfaceSize.Width; x++)
-                sb.Append(f(DW.BS.arrButton[x, y]));
+                sb.Append(DW.BS.arrButton[x, y] == null ? "-" : f(DW.BS.arrButton[x, y]).ToString());
         return sb.ToString();
     }
 
@@ -86,6 +88,22 @@ static class UI
     {
         Find<ComboBox>(dialog).Parent.Controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
         (Find<Button>(dialog, "Save") ?? Find<Button>(dialog, "Open")).PerformClick();
+    }
+
+    /// <summary>Presses a key on the main window, as ProcessDialogKey receives it, and waits for the work it starts.</summary>
+    public static void Key(DefaultWindow DW, Keys key)
+    {
+        typeof(DefaultWindow).GetMethod("ProcessDialogKey", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(DW, new object[] { key });
+        PumpUntil(() => DW.CurrentFormState == FormState.Default);
+    }
+
+    /// <summary>Drops the file on the window, as the desktop does, and waits for the work it starts.</summary>
+    public static void Drop(DefaultWindow DW, string file)
+    {
+        var data = new DataObject(DataFormats.FileDrop, new[] { file });
+        typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance)
+            .Invoke(DW, new object[] { new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy) });
+        PumpUntil(() => DW.CurrentFormState == FormState.Default);
     }
 
     public static void PumpUntil(Func<bool> done, int nTimeout = 120000)
