@@ -58,10 +58,26 @@ public class AnalysisTests
     }
 
     [Fact]
+    public void CheckAll_RefusesTooFewGivensAndSaysWhenThereAreSeveralSolutions()
+    {
+        var DW = UI.Start();
+        DW.BS.SetQuestionArray(UI.Parse("000000039" + new string('0', 72)));
+        Assert.Equal(new[] { "エラー" }, UI.Answering(() => Assert.Equal(InputResult.NotChanged, DW.BS.CheckAll())));
+
+        // the answer with a rectangle blanked whose two digits can be swapped: two solutions
+        var cells = new[] { 1, 3, 10, 12 };
+        string several = new string(UI.LockedCandidateAnswer.Select((c, i) => cells.Contains(i) ? '0' : c).ToArray());
+        DW.BS.SetQuestionArray(UI.Parse(several));
+        Assert.Equal(new[] { "通知" }, UI.Answering(() => DW.BS.CheckAll()));
+        Assert.Equal(several, UI.Answers(DW));
+        DW.Close();
+    }
+
+    [Fact]
     public void UnExamine_LeavesOnlyTheGivens()
     {
         var DW = UI.Solved(UI.LockedCandidatePuzzle);
-        DW.BS.NavigationErrorProcess();
+        UI.Menu(DW, "解析", "未解析状態に戻す");
         Assert.Equal(UI.LockedCandidatePuzzle, UI.Answers(DW));
         DW.Close();
     }

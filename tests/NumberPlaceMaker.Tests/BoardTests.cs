@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Windows.Forms;
 using NumberPlaceMakerForm;
 using NumberPlaceMakerForm.Surface;
 using Xunit;
@@ -24,9 +25,12 @@ public class BoardTests
         var DW = UI.Start();
         var BS = DW.BS;
         BS.SelectButton(0, 0);
-        BS.InputOutSide(4);
+        UI.Key(DW, Keys.D4);
         Assert.Equal(4, BS.arrButton[0, 0].nQuestion);
-        BS.ChangeSelection(ArrowDirections.Right);
+        Assert.False(BS.arrButton[8, 0].IsExist(4));
+        Assert.False(BS.arrButton[2, 2].IsExist(4));
+        Assert.True(BS.arrButton[8, 8].IsExist(4));
+        UI.Key(DW, Keys.Right);
         Assert.Equal(1, BS.SelectedButton.pAbsoluteLocation.X);
 
         // 4 is already in the row: refused with an alert
@@ -36,14 +40,14 @@ public class BoardTests
         Assert.Equal(new[] { "入力エラー" }, alerts);
         Assert.Equal(0, BS.arrButton[1, 0].nQuestion);
 
-        BS.InputOutSide(7);
-        BS.ChangeSelection(ArrowDirections.Left);
-        BS.InputOutSide(0);   // 消
+        UI.Key(DW, Keys.NumPad7);
+        UI.Key(DW, Keys.Left);
+        UI.Key(DW, Keys.D0);   // 消
         Assert.Equal(0, BS.arrButton[0, 0].nQuestion);
         Assert.Equal(7, BS.arrButton[1, 0].nQuestion);
-        Assert.True(BS.arrButton[0, 0].IsExist(4));
+        Assert.True(BS.arrButton[8, 0].IsExist(4));
 
-        BS.ClearSelection();  // Esc
+        UI.Key(DW, Keys.Escape);
         Assert.Null(BS.SelectedButton);
         DW.Close();
     }
@@ -70,10 +74,18 @@ public class BoardTests
     }
 
     [Fact]
-    public void ClearAll_EmptiesTheBoardAndItsHistory()
+    public void ClearAll_AsksFirstThenEmptiesTheBoardAndItsHistory()
     {
         var DW = UI.Solved(UI.LockedCandidatePuzzle);
-        DW.BS.ClearAll();
+        UI.Answering(() => UI.Menu(DW, "編集", "盤面の初期化"), f => UI.Find<Button>(f, "Cancel").PerformClick());
+        Assert.Equal(UI.LockedCandidateAnswer, UI.Answers(DW));
+
+        var asked = UI.Answering(() =>
+        {
+            UI.Menu(DW, "編集", "盤面の初期化");
+            UI.PumpUntil(() => DW.CurrentFormState == FormState.Default);
+        }, f => UI.Find<Button>(f, "OK").PerformClick());
+        Assert.Equal(new[] { "確認" }, asked);
         Assert.Equal(new string('0', 81), UI.Answers(DW));
         Assert.False(DW.BS.IsOperationUndoPossible);
         DW.Close();
@@ -90,7 +102,7 @@ public class BoardTests
         var paste = new PasetFromClipBoardWindow(DW, text);
         Assert.Equal(UI.LockedCandidatePuzzle.Count(c => c != '0'), paste.nNumberOfQuestions);
         paste.Show();
-        UI.Find<System.Windows.Forms.Button>(paste, "OK").PerformClick();
+        UI.Find<Button>(paste, "OK").PerformClick();
         UI.PumpUntil(() => DW.CurrentFormState == FormState.Default && DW.BS.bSolved);
         Assert.Equal(UI.LockedCandidatePuzzle, UI.Givens(DW));
         Assert.Equal(UI.LockedCandidateAnswer, UI.Answers(DW));
