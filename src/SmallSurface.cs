@@ -62,6 +62,19 @@ namespace NumberPlaceMakerForm.Surface
         private System.Collections.Generic.List<ButtonEx> CrossAndNotOverlapButtonList;
 
         private delegate void PatternCreatingDelegate();
+        //解答パターンの作成を待っているか(重なるマスを持つ他の小盤面が全て作られてから始める)
+        private bool bPatternCreatingWaiting = false;
+        /// <summary>
+        /// 待っている解答パターンの作成を始めます。大盤面が全ての小盤面を作り終えてから呼びます。
+        /// </summary>
+        public void StartPatternCreating()
+        {
+            if (bPatternCreatingWaiting)
+            {
+                bPatternCreatingWaiting = false;
+                CallPatternCreatingDelegate();
+            }
+        }
         private System.IAsyncResult CallPatternCreatingDelegate()
         {
             PatternCreatingDelegate pcd = new PatternCreatingDelegate(CreatePatterns);
@@ -1598,14 +1611,14 @@ namespace NumberPlaceMakerForm.Surface
                     return;
                 } else
                 {
-                    CallPatternCreatingDelegate();
+                    bPatternCreatingWaiting = true;
                     return;
                 }
 
             }
             else if (nSize <= 8)
             {
-                CallPatternCreatingDelegate();
+                bPatternCreatingWaiting = true;
                 return;
             }
             return;

@@ -117,6 +117,11 @@ namespace NumberPlaceMakerForm.Surface
             {
                 SSList.Add(new SmallSurface(this, SSD.SurfaceList[i], i));
             }
+            //重なるマスは全ての小盤面のグループを持つので、小盤面が揃ってから解答パターンの作成を始める
+            foreach (SmallSurface SS in SSList)
+            {
+                SS.StartPatternCreating();
+            }
             arrRightLineData = new LineData[SurfaceSize.Width, SurfaceSize.Height];
             arrBottomLineData = new LineData[SurfaceSize.Width, SurfaceSize.Height];
             for (int x = 0; x < SurfaceSize.Width; x++)

@@ -485,8 +485,7 @@ namespace NumberPlaceMakerForm.Surface
         {
             for (int i = 0; i < this.SSDataList.Count; ++i)
             {
-                if (this.SSDataList[i].Block != null &&
-                    this.SSDataList[i].Block.ButtonList.Contains(b))
+                if (this.SSDataList[i].Block.ButtonList.Contains(b))
                 {
                     return true;
                 }
