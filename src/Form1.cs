@@ -584,10 +584,12 @@ namespace NumberPlaceMakerForm
             this.Visible = false;
             SOP.ShowDialog();
             this.Visible = true;
+            SOP.Dispose();
           }
           catch
           {
             MessageBox.Show("画像読み込み時にエラーが発生しました。", "エラー");
+            this.Visible = true;
           }
         }
         else
@@ -802,6 +804,7 @@ namespace NumberPlaceMakerForm
         this.Visible = false;
         SOP.ShowDialog();
         this.Visible = true;
+        SOP.Dispose();
       }
       catch
       {
@@ -1188,14 +1191,24 @@ namespace NumberPlaceMakerForm
         SFD.Filter = "HTMLファイル(*.htm;*.html)|*.htm;*.html";
         if(SFD.ShowDialog() == DialogResult.OK)
         {
-          FormStateStack.Push(FormState.Processing);
-          await Task.Run(
-            () =>
-            {
-              //コンストラクタでサイトを作成まで実施
-              NavigationHTML naviHtml = new NavigationHTML(naviHtmlSetting, SFD.FileName, this);
-            });
-          FormStateStack.Pop();
+          this.AddFormStateFunc(FormState.Processing);
+          try
+          {
+            await Task.Run(
+              () =>
+              {
+                //コンストラクタでサイトを作成まで実施
+                NavigationHTML naviHtml = new NavigationHTML(naviHtmlSetting, SFD.FileName, this);
+              });
+          }
+          catch(Exception ex)
+          {
+            //画像の書き込み失敗はGDI+の例外になるため、全ての例外を受ける。途中で止まったナビゲーションは片付ける
+            BS.ClearNDS();
+            this.MainOutputSystem.DrawAll();
+            MessageBox.Show("ファイルの書き込みに失敗しました。\n" + ex.Message, "エラー");
+          }
+          this.PopFormStateFunc();
         }
       }
     }
@@ -1494,11 +1507,18 @@ namespace NumberPlaceMakerForm
         return;
       }
       this.AddFormStateFunc(FormState.Processing);
-      await Task.Run(
-        () =>
-        {
-          XMLProcessor.Save(BS, sFileName);
-        });
+      try
+      {
+        await Task.Run(
+          () =>
+          {
+            XMLProcessor.Save(BS, sFileName);
+          });
+      }
+      catch(Exception ex) when(ex is IOException || ex is UnauthorizedAccessException)
+      {
+        MessageBox.Show("ファイルの書き込みに失敗しました。\n" + ex.Message, "エラー");
+      }
       this.PopFormStateFunc();
       BS.ClearSelection();
       this.MainOutputSystem.DrawAll();
@@ -1514,29 +1534,37 @@ namespace NumberPlaceMakerForm
         return;
       }
       this.AddFormStateFunc(FormState.Processing);
-      await Task.Run(
-        () =>
-        {
-          //ロード
-          XMLSaveClass XSC = XMLProcessor.Load(sFileName);
+      try
+      {
+        await Task.Run(
+          () =>
+          {
+            //ロード
+            XMLSaveClass XSC = XMLProcessor.Load(sFileName);
 
-          //盤面形状が異なっていた場合に盤面を切り替える
-          if(!SurfaceSettingData.IsSame(BS.SSD, XSC.SSD))
-          {
-            //盤面の切り替えはコントロールを操作するため，UIスレッドで行う
-            this.Invoke((Action)(() =>
+            //盤面形状が異なっていた場合に盤面を切り替える
+            if(!SurfaceSettingData.IsSame(BS.SSD, XSC.SSD))
             {
-              BigSurface NewBS = XSC.GetBS(this);
-              SetNewBS(NewBS);
-            }));
-            CurrentSSD = XSC.SSD;
-          }
-            //問題をセットする
-          if(BS.SetQuestionArray(XSC.GetQuestion(BS.SurfaceSize)) == InputResult.Success)
-          {
-            BS.Examine(false, true);
-          }
-        });
+              //盤面の切り替えはコントロールを操作するため，UIスレッドで行う
+              this.Invoke((Action)(() =>
+              {
+                BigSurface NewBS = XSC.GetBS(this);
+                SetNewBS(NewBS);
+              }));
+              CurrentSSD = XSC.SSD;
+            }
+              //問題をセットする
+            if(BS.SetQuestionArray(XSC.GetQuestion(BS.SurfaceSize)) == InputResult.Success)
+            {
+              BS.Examine(false, true);
+            }
+          });
+      }
+      catch(Exception ex) when(ex is InvalidOperationException || ex is IOException || ex is UnauthorizedAccessException)
+      {
+        //盤面ファイルとして読めないファイル
+        MessageBox.Show("ファイルの読み込みに失敗しました。\n" + ex.Message, "エラー");
+      }
       this.PopFormStateFunc();
       BS.ClearSelection();
       this.MainOutputSystem.DrawAll();

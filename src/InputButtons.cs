@@ -169,7 +169,8 @@ namespace NumberPlaceMakerForm
             }
             else if (n == 26)
             {
-                this.BS.DW.InputOutsideFunc(0);
+                //「消」は与条件のあるマスでだけ有効
+                if (this.bIsQuesiton) this.BS.DW.InputOutsideFunc(0);
                 return;
             }
             else

@@ -79,11 +79,18 @@ namespace NumberPlaceMakerForm
             this.CreateButton.Enabled = false;
             this.Text = "複数問題作成 - 作成中...";
             this.DW.AddFormStateFunc(FormState.Creating);
-            await Task.Run(
-                () =>
-                {
-                    this.CreateQuestions(nNumberOfQuestions, sFolderName);
-                });
+            try
+            {
+                await Task.Run(
+                    () =>
+                    {
+                        this.CreateQuestions(nNumberOfQuestions, sFolderName);
+                    });
+            }
+            catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+            {
+                this.DW.ShowAlert("ファイルの書き込みに失敗しました。\n" + ex.Message, "エラー");
+            }
             this.DW.PopFormStateFunc();
             this.DW.BS.ClearSelection();
             this.CreateButton.Enabled = true;

@@ -589,6 +589,7 @@ namespace NumberPlaceMakerForm
                 GQA.DrawImage(this.QACurrentImage, new Rectangle(this.nBigButtonSize * bX + this.nMargin + 2, this.nBigButtonSize * bY + this.nMargin + 2, this.nBigButtonSize - 3, this.nBigButtonSize - 3), this.nBigButtonSize * bX + this.nMargin + 2, this.nBigButtonSize * bY + this.nMargin + 2, this.nBigButtonSize - 3, this.nBigButtonSize - 3, GraphicsUnit.Pixel, iattr);
                 GPO.DrawImage(this.PossibilityCurrentImage, new Rectangle(this.nBigButtonSize * bX + this.nMargin + 2, this.nBigButtonSize * bY + this.nMargin + 2, this.nBigButtonSize - 3, this.nBigButtonSize - 3), this.nBigButtonSize * bX + this.nMargin + 2, this.nBigButtonSize * bY + this.nMargin + 2, this.nBigButtonSize - 3, this.nBigButtonSize - 3, GraphicsUnit.Pixel, iattr);
                 GQ.DrawImage(this.QCurrentImage, new Rectangle(this.nBigButtonSize * bX + this.nMargin + 2, this.nBigButtonSize * bY + this.nMargin + 2, this.nBigButtonSize - 3, this.nBigButtonSize - 3), this.nBigButtonSize * bX + this.nMargin + 2, this.nBigButtonSize * bY + this.nMargin + 2, this.nBigButtonSize - 3, this.nBigButtonSize - 3, GraphicsUnit.Pixel, iattr);
+                iattr.Dispose();
                 #endregion
 
                 if (bNeedToInvalidate)
@@ -835,6 +836,8 @@ namespace NumberPlaceMakerForm
             iattr.SetRemapTable(cMap);
             g.DrawImage(this.PossibilityImageForPlayMode, rect, 2 + size * ((PO.nNumber - 1) % 3), 2 + size * ((PO.nNumber - 1) / 3), size, size, GraphicsUnit.Pixel, iattr);
 
+            sb.Dispose();
+            iattr.Dispose();
             g.Dispose();
         }
 
@@ -870,12 +873,12 @@ namespace NumberPlaceMakerForm
             Graphics g = Graphics.FromImage(this.PlayModeResultImage);
             if (bCorrect)
             {
-                g.DrawEllipse(new Pen(Brushes.Green, 1), this.nBigButtonSize * bX + this.nMargin + 4, this.nBigButtonSize * bY + this.nMargin + 4, this.nBigButtonSize - 7, this.nBigButtonSize - 7);
+                g.DrawEllipse(Pens.Green, this.nBigButtonSize * bX + this.nMargin + 4, this.nBigButtonSize * bY + this.nMargin + 4, this.nBigButtonSize - 7, this.nBigButtonSize - 7);
             }
             else
             {
-                g.DrawLine(new Pen(Brushes.Purple, 1), this.nBigButtonSize * bX + this.nMargin + 4, this.nBigButtonSize * bY + this.nMargin + 4, this.nBigButtonSize * bX + this.nMargin + this.nBigButtonSize - 3, this.nBigButtonSize * bY + this.nMargin + this.nBigButtonSize - 3);
-                g.DrawLine(new Pen(Brushes.Purple, 1), this.nBigButtonSize * bX + this.nMargin + 4, this.nBigButtonSize * bY + this.nMargin + this.nBigButtonSize - 3, this.nBigButtonSize * bX + this.nMargin + this.nBigButtonSize - 3, this.nBigButtonSize * bY + this.nMargin + 4);
+                g.DrawLine(Pens.Purple, this.nBigButtonSize * bX + this.nMargin + 4, this.nBigButtonSize * bY + this.nMargin + 4, this.nBigButtonSize * bX + this.nMargin + this.nBigButtonSize - 3, this.nBigButtonSize * bY + this.nMargin + this.nBigButtonSize - 3);
+                g.DrawLine(Pens.Purple, this.nBigButtonSize * bX + this.nMargin + 4, this.nBigButtonSize * bY + this.nMargin + this.nBigButtonSize - 3, this.nBigButtonSize * bX + this.nMargin + this.nBigButtonSize - 3, this.nBigButtonSize * bY + this.nMargin + 4);
             }
             g.Dispose();
         }
@@ -1248,12 +1251,14 @@ namespace NumberPlaceMakerForm
             Pen p = new Pen(Color.DarkKhaki, 2);
             p.DashStyle = System.Drawing.Drawing2D.DashStyle.Dot;
             this.DrawLine(b1, b2, p, nNumber, BigGRA);
+            p.Dispose();
         }
 
         public void DrawRedGuideLine(ButtonEx b1, ButtonEx b2, int nNumber, Graphics BigGRA)
         {
             Pen p = new Pen(Color.Magenta, 2);
             this.DrawLine(b1, b2, p, nNumber, BigGRA);
+            p.Dispose();
         }
 
         public void DrawBlueDashedGuideLine(ButtonEx b1, ButtonEx b2, int nNumber, Graphics BigGRA)
@@ -1261,6 +1266,7 @@ namespace NumberPlaceMakerForm
             Pen p = new Pen(Color.DarkCyan, 2);
             p.DashStyle = System.Drawing.Drawing2D.DashStyle.Dot;
             this.DrawLine(b1, b2, p, nNumber, BigGRA);
+            p.Dispose();
         }
 
 
@@ -1938,14 +1944,17 @@ namespace NumberPlaceMakerForm
             this.arrLineData[nLineCoordinationX, nLineCoordinationY] += 2;
             SolidBrush sb = new SolidBrush(pDrawPen.Color);
             BigGRA.FillRectangle(sb, this.nMargin + nBigButtonSize * (nLineCoordinationX / 3) + nBigButtonSize / 3 * (nLineCoordinationX % 3), nMargin + nBigButtonSize * (nLineCoordinationY / 3) + nBigButtonSize / 3 * (nLineCoordinationY % 3), nBigButtonSize / 3, nBigButtonSize / 3);
+            sb.Dispose();
+            Font font = new Font("MS UI Gothic", nNumber < 10 ? 12 : 9);
             if (nNumber < 10)
             {
-                BigGRA.DrawString(nNumber.ToString(), new Font("MS UI Gothic", 12), Brushes.Black, this.nMargin + nBigButtonSize * (nLineCoordinationX / 3) + nBigButtonSize / 3 * (nLineCoordinationX % 3), nMargin + nBigButtonSize * (nLineCoordinationY / 3) + nBigButtonSize / 3 * (nLineCoordinationY % 3) - 2);
+                BigGRA.DrawString(nNumber.ToString(), font, Brushes.Black, this.nMargin + nBigButtonSize * (nLineCoordinationX / 3) + nBigButtonSize / 3 * (nLineCoordinationX % 3), nMargin + nBigButtonSize * (nLineCoordinationY / 3) + nBigButtonSize / 3 * (nLineCoordinationY % 3) - 2);
             }
             else
             {
-                BigGRA.DrawString(nNumber.ToString(), new Font("MS UI Gothic", 9), Brushes.Black, this.nMargin + nBigButtonSize * (nLineCoordinationX / 3) + nBigButtonSize / 3 * (nLineCoordinationX % 3) - 2, nMargin + nBigButtonSize * (nLineCoordinationY / 3) + nBigButtonSize / 3 * (nLineCoordinationY % 3));
+                BigGRA.DrawString(nNumber.ToString(), font, Brushes.Black, this.nMargin + nBigButtonSize * (nLineCoordinationX / 3) + nBigButtonSize / 3 * (nLineCoordinationX % 3) - 2, nMargin + nBigButtonSize * (nLineCoordinationY / 3) + nBigButtonSize / 3 * (nLineCoordinationY % 3));
             }
+            font.Dispose();
         }
 
         private void DrawGuideLine(int nLineCoordinationX1, int nLineCoordinationY1, int nLineCoordinationX2, int nLineCoordinationY2, Pen pDrawPen, Graphics BigGRA)
@@ -1957,17 +1966,20 @@ namespace NumberPlaceMakerForm
         {
             Pen p = new Pen(Color.Magenta, 2);
             this.DrawCellNavi(b, nNumber1, nNumber2, p, BigGRA);
+            p.Dispose();
         }
 
         public void DrawBlueCellNavi(ButtonEx b, int nNumber1, int nNumber2, Graphics BigGRA)
         {
             Pen p = new Pen(Color.DarkCyan, 2);
             this.DrawCellNavi(b, nNumber1, nNumber2, p, BigGRA);
+            p.Dispose();
         }
         public void DrawYellowCellNavi(ButtonEx b, int nNumber1, int nNumber2, Graphics BigGRA)
         {
             Pen p = new Pen(Color.DarkKhaki, 2);
             this.DrawCellNavi(b, nNumber1, nNumber2, p, BigGRA);
+            p.Dispose();
         }
 
 

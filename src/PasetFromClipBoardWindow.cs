@@ -142,7 +142,7 @@ namespace NumberPlaceMakerForm
             g.Dispose();
 
             pen.Dispose();
-            g.Dispose();
+            boldPen.Dispose();
             font.Dispose();
             return bmp;
         }

@@ -283,7 +283,8 @@ namespace NumberPlaceMakerForm.Surface
                     arrAnswer[i, k] = 0;
                 }
             }
-            Random rdm = new Random();
+            //続けて呼ばれても同じ乱数列にならないよう、時刻ではなくGuidから種を取る
+            Random rdm = new Random(Guid.NewGuid().GetHashCode());
             for (int i = 1; i <= nSize; i++)
             {
                 List<int> l = new List<int>();

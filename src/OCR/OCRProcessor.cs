@@ -73,7 +73,9 @@ namespace NumberPlaceMakerForm.OCR
                     }
                 }
             }
+            Image OldImage = pictureBox1.Image;
             pictureBox1.Image = ChangedImage;
+            if (OldImage != null) OldImage.Dispose();
             Invalidate();
         }
 
@@ -297,8 +299,10 @@ namespace NumberPlaceMakerForm.OCR
                 }
             }
             
-            OCRResultViewer OCRV = new OCRResultViewer(SourceImage, arrTextData,this);
-            OCRV.ShowDialog();
+            using (OCRResultViewer OCRV = new OCRResultViewer(SourceImage, arrTextData,this))
+            {
+                OCRV.ShowDialog();
+            }
         }
 
         private bool IsColLineExist(bool[,] arrBitmap, int nWidth, int nHeight, int nColNumber, double dFactor)

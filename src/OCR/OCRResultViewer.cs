@@ -45,6 +45,8 @@ namespace NumberPlaceMakerForm.OCR
             this.Controls.Add(BuCancelButton);
 
             this.ClientSize = new Size(ResultImage.Width * 2 + 36, ResultImage.Height + 78);
+            //PictureBoxは画像を破棄しないため、フォームの破棄時に破棄する
+            this.Disposed += (sender, e) => { ResultImage.Dispose(); };
         }
 
         private void OKButton_Click(object sender, EventArgs e)

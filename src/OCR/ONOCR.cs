@@ -41,38 +41,54 @@ namespace NumberPlaceMakerForm.OCR
             return Execute(arrImage, image.Width, image.Height, bNeedAlert);
         }
 
-        //再帰関数(黒部分の面積計算)
+        //黒部分の面積計算(大きな領域でもスタックが溢れないよう、再帰せずに探索待ちの座標を積んでいく)
         private int CheckFunc(bool[,] arrBitmap, int nWidth, int nHeight, int nLocationX, int nLocationY)
         {
             int nReturn = 1;
             arrBitmap[nLocationX, nLocationY] = false;
+            Stack<Point> Waiting = new Stack<Point>();
+            Waiting.Push(new Point(nLocationX, nLocationY));
 
-            for (int i = -1; i <= 1; i++)
+            while (Waiting.Count > 0)
             {
-                for (int j = -1; j <= 1; j++)
+                Point Current = Waiting.Pop();
+                for (int i = -1; i <= 1; i++)
                 {
-                    if ((0 <= nLocationX + i && nLocationX + i < nWidth) && (0 <= nLocationY + j && nLocationY + j < nHeight) && arrBitmap[nLocationX + i, nLocationY + j])
+                    for (int j = -1; j <= 1; j++)
                     {
-                        nReturn += CheckFunc(arrBitmap, nWidth, nHeight, nLocationX + i, nLocationY + j);
+                        if ((0 <= Current.X + i && Current.X + i < nWidth) && (0 <= Current.Y + j && Current.Y + j < nHeight) && arrBitmap[Current.X + i, Current.Y + j])
+                        {
+                            arrBitmap[Current.X + i, Current.Y + j] = false;
+                            nReturn++;
+                            Waiting.Push(new Point(Current.X + i, Current.Y + j));
+                        }
                     }
                 }
             }
             return nReturn;
         }
 
-        //再帰関数(数字本体の切り分け)
+        //数字本体の切り分け(CheckFuncと同じく、再帰せずに探索する)
         private void CreateFunc(bool[,] arrBitmap, bool[,] arrOutput, int nWidth, int nHeight, int nLocationX, int nLocationY)
         {
             arrBitmap[nLocationX, nLocationY] = false;
             arrOutput[nLocationX, nLocationY] = true;
+            Stack<Point> Waiting = new Stack<Point>();
+            Waiting.Push(new Point(nLocationX, nLocationY));
 
-            for (int i = -1; i <= 1; i++)
+            while (Waiting.Count > 0)
             {
-                for (int j = -1; j <= 1; j++)
+                Point Current = Waiting.Pop();
+                for (int i = -1; i <= 1; i++)
                 {
-                    if ((0 <= nLocationX + i && nLocationX + i < nWidth) && (0 <= nLocationY + j && nLocationY + j < nHeight) && arrBitmap[nLocationX + i, nLocationY + j])
+                    for (int j = -1; j <= 1; j++)
                     {
-                        CreateFunc(arrBitmap, arrOutput, nWidth, nHeight, nLocationX + i, nLocationY + j);
+                        if ((0 <= Current.X + i && Current.X + i < nWidth) && (0 <= Current.Y + j && Current.Y + j < nHeight) && arrBitmap[Current.X + i, Current.Y + j])
+                        {
+                            arrBitmap[Current.X + i, Current.Y + j] = false;
+                            arrOutput[Current.X + i, Current.Y + j] = true;
+                            Waiting.Push(new Point(Current.X + i, Current.Y + j));
+                        }
                     }
                 }
             }
@@ -141,7 +157,7 @@ namespace NumberPlaceMakerForm.OCR
             }
             else
             {
-                CreateFunc(arrBitmap, arrOutline, nWidth, nHeight, MaxPoint.X, MaxPoint.Y);
+                CreateFunc((bool[,])arrBitmap.Clone(), arrOutline, nWidth, nHeight, MaxPoint.X, MaxPoint.Y);
                 arrBitmap = arrOutline;
             }
 

@@ -1264,6 +1264,7 @@ namespace NumberPlaceMakerForm.Surface
 
         private InputResult UseVirtualData(bool bAlert)
         {
+            InputResult Result = InputResult.Success;
             ClearExceptBackUp();
             for (int x = 0; x < SurfaceSize.Width; x++)
             {
@@ -1275,10 +1276,11 @@ namespace NumberPlaceMakerForm.Surface
                         {
                             DW.ShowAlert("盤面再現の際にエラーが発生しました。", "エラー");
                         }
+                        Result = InputResult.Error;
                     }
                 }
             }
-            return InputResult.Success;
+            return Result;
         }
 
         public void NavigationErrorProcess()
@@ -1348,7 +1350,7 @@ namespace NumberPlaceMakerForm.Surface
         {
             get
             {
-                return nCurrentNDNumber == NDSList.Count - 1;
+                return nCurrentNDSNumber != -1 && nCurrentNDNumber == NDSList[nCurrentNDSNumber].NDList.Count - 1;
             }
         }
 
@@ -2148,6 +2150,7 @@ namespace NumberPlaceMakerForm.Surface
             }
             if (bSolved)
             {
+                BackUpDelete();
                 return InputResult.Success;
             }
             bool bChanged;

@@ -106,6 +106,17 @@ public class BoardTests
         UI.PumpUntil(() => DW.CurrentFormState == FormState.Default && DW.BS.bSolved);
         Assert.Equal(UI.LockedCandidatePuzzle, UI.Givens(DW));
         Assert.Equal(UI.LockedCandidateAnswer, UI.Answers(DW));
+
+        // givens that break the rules (a second 4 in the first row) are refused and leave an empty board
+        var broken = new PasetFromClipBoardWindow(DW, "44" + UI.LockedCandidatePuzzle.Substring(2));
+        broken.Show();
+        var alerts = UI.Answering(() =>
+        {
+            UI.Find<Button>(broken, "OK").PerformClick();
+            UI.PumpUntil(() => DW.CurrentFormState == FormState.Default);
+        });
+        Assert.Equal(new[] { "与条件設定エラー" }, alerts);
+        Assert.Equal(new string('0', 81), UI.Answers(DW));
         DW.Close();
     }
 }

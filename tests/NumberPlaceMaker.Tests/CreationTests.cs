@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Windows.Forms;
 using NumberPlaceMakerForm;
 using NumberPlaceMakerForm.Surface;
 using NumberPlaceMakerForm.XML;
@@ -61,6 +62,21 @@ public class CreationTests
             board.Close();
         }
         Assert.NotEqual(questions[0], questions[1]);
+
+        // through its window: a file that cannot be written is reported, and the main window is usable again
+        string full = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+        Directory.CreateDirectory(Path.Combine(full, "Question1.htm"));
+        var window = new ManyQuestions(DW);
+        window.Show();
+        window.Controls.OfType<TextBox>().Single().Text = full;
+        UI.Find<NumericUpDown>(window).Value = 1;
+        var alerts = UI.Answering(() =>
+        {
+            UI.Find<Button>(window, "作成").PerformClick();
+            UI.PumpUntil(() => DW.CurrentFormState == FormState.Default);
+        });
+        Assert.Equal(new[] { "エラー" }, alerts);
+        Assert.True(window.IsDisposed);
         DW.Close();
     }
 }

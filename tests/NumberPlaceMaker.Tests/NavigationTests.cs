@@ -125,5 +125,17 @@ public class NavigationTests
         Assert.Equal(UI.LockedCandidateAnswer, UI.Answers(DW));
         Assert.Equal(FormState.Default, DW.CurrentFormState);
         DW.Close();
+
+        // through the menu: an image that cannot be written (its name is a folder's) is reported, and the window is usable again
+        var other = UI.Solved(puzzle);
+        Directory.CreateDirectory(Path.Combine(dir, "again_000.png"));
+        var seen = UI.Answering(() =>
+        {
+            UI.Menu(other, "解析", "ナビゲーション", "HTMLファイルに出力");
+            UI.PumpUntil(() => other.CurrentFormState == FormState.Default);
+        }, f => { if (f.Text == "エラー") f.Close(); else UI.ChooseFile(f, Path.Combine(dir, "again.htm")); });
+        Assert.Equal("エラー", seen.Last());
+        Assert.Equal(puzzle, UI.Givens(other));
+        other.Close();
     }
 }

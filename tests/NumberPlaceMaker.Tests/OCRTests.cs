@@ -57,6 +57,16 @@ public class OCRTests
         Assert.Equal(new string('0', 81), UI.Givens(DW));
         processor.Close();
         DW.Close();
+
+        // a digit of a large scan is one dark region of some twenty thousand pixels
+        var large = new Bitmap(280, 350);
+        using (var g = Graphics.FromImage(large))
+        using (var font = new Font(FontFamily.GenericSansSerif, 280, FontStyle.Bold, GraphicsUnit.Pixel))
+        {
+            g.Clear(Color.White);
+            g.DrawString("8", font, Brushes.Black, new RectangleF(0, 0, 280, 350), new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center });
+        }
+        Assert.Equal('8', new ONOCR().Execute(large, 384, false));
     }
 
     [Fact]

@@ -78,6 +78,14 @@ public class OutputTests
         }, f => UI.ChooseFile(f, file));
         Assert.Equal(UI.LockedCandidatePuzzle, UI.Givens(other));
         Assert.Equal(UI.LockedCandidateAnswer, UI.Answers(other));
+
+        // a save that cannot be written (the name is a folder's) is reported, and the window is usable again
+        var save = typeof(DefaultWindow).GetMethod("SaveFileFunc", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        Assert.Equal(new[] { "エラー" }, UI.Answering(() =>
+        {
+            save.Invoke(other, new object[] { TempDir() });
+            UI.PumpUntil(() => other.CurrentFormState == FormState.Default);
+        }));
         other.Close();
     }
 
@@ -101,6 +109,12 @@ public class OutputTests
         Assert.Equal(new Size(6, 6), other.BS.SurfaceSize);
         Assert.Equal(givens, UI.Givens(other));
         Assert.Equal(new Size(6 * 40 + 15, 6 * 40 + 15), UI.Find<Panel>(other).Size);   // the frame fits the new board
+
+        // a file that is no board is reported and leaves the board as it was
+        string page = Path.Combine(TempDir(), "page.xml");
+        File.WriteAllText(page, "<html/>");
+        Assert.Equal(new[] { "エラー" }, UI.Answering(() => UI.Drop(other, page)));
+        Assert.Equal(givens, UI.Givens(other));
         other.Close();
     }
 }

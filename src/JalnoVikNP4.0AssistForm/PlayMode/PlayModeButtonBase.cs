@@ -142,7 +142,7 @@ namespace NumberPlaceMakerForm.PlayMode
             Point P = this.PointToClient(Control.MousePosition);
             int PosX = (P.X - nMargin) / nButtonSize;
             int Val = (P.Y - nMargin) / nButtonSize * 10 + PosX + 1;
-            if (Val > nNumberOfButtons || Val < 0) return;
+            if (Val > nNumberOfButtons || Val < 0 || PosX >= 10) return;
             //縁などのクリック時の処理はしない
             if (Val == nNumberOfButtons)
             {
@@ -153,6 +153,16 @@ namespace NumberPlaceMakerForm.PlayMode
         }
 
         protected abstract void InputProcessor(int nInput);
+
+        protected override void Dispose(bool disposing)
+        {
+            base.Dispose(disposing);
+            if (disposing)
+            {
+                CurrentImage.Dispose();
+                UnabledImage.Dispose();
+            }
+        }
 
         public void SetAvailableNumber(List<int> EnableNumberList, int nSelectedNumber)
         {

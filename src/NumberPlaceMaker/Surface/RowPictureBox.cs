@@ -39,6 +39,10 @@ namespace NumberPlaceMakerForm
             {
                 Image = NowLoadingImage;
                 _nHeight = value;
+                if (BigRowNumberImage != null)
+                {
+                    BigRowNumberImage.Dispose();
+                }
                 BigRowNumberImage = new Bitmap(20, value * nBigButtonSize+40); //CurrentImageをリサイズすればいいんだけど、ここで改めて大きいのを作る
                 Graphics g = Graphics.FromImage(BigRowNumberImage);
                 g.FillRectangle(BigBackBrush, g.VisibleClipBounds);
@@ -56,6 +60,8 @@ namespace NumberPlaceMakerForm
                          (i + 1).ToString(), font, Brushes.Black, new PointF(2, nBigButtonSize * i + nMarginX + 10));
                     }
                 }
+                g.Dispose();
+                font.Dispose();
                 Image = BigRowNumberImage; //ここからShowScaleを直に呼ばれるので
                 this.Invalidate();
             }

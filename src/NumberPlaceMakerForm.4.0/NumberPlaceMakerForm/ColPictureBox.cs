@@ -44,6 +44,10 @@ namespace NumberPlaceMakerForm
 
                 _nWidth = value;
 
+                if (BigColNumberImage != null)
+                {
+                    BigColNumberImage.Dispose();
+                }
                 BigColNumberImage = new Bitmap(value * nBigButtonSize + 40, 20);
                 Graphics g = Graphics.FromImage(BigColNumberImage);
                 g.FillRectangle(BigBackBrush, g.VisibleClipBounds);
@@ -53,6 +57,8 @@ namespace NumberPlaceMakerForm
                 {
                     g.DrawString((i + 1).ToString(), font, Brushes.Black, new PointF(nBigButtonSize * i + nMargin + 14, 3));
                 }
+                g.Dispose();
+                font.Dispose();
 
                 Image = BigColNumberImage;
                 Invalidate();

@@ -78,7 +78,7 @@ namespace NumberPlaceMakerForm.Surface
             var ans = this.SetQuestion(this.nVirtualQuestion, false);
             if (ans == InputResult.Error)
             {
-                BS.DW.ShowAlert("入力処理時にエラーが発生しました。", "入力エラー");
+                if (bAlert) BS.DW.ShowAlert("入力処理時にエラーが発生しました。", "入力エラー");
                 return InputResult.Error;
             }
 

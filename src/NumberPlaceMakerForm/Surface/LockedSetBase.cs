@@ -437,7 +437,7 @@ namespace NumberPlaceMakerForm.Surface
                         {
                             var target = list2.IndexOf(button.arrPossibility[i].GetButton(SS, Attr2));
                             PossibilityList[target].Add(button.arrPossibility[i]);
-                            PossibilityNumberContained[i] = true;
+                            PossibilityNumberContained[target] = true;
                         }
                     }
                 }

@@ -140,7 +140,10 @@ namespace NumberPlaceMakerForm.SurfaceSettingSystem
                 {
                     if (this.arrGroup[i, j] != this.nSize)
                     {
-                        graphics.FillRectangle(new SolidBrush(this.arrColor[this.arrGroup[i, j]]), this.nMargin + (this.nButtonSize * i) + 2, this.nMargin + (this.nButtonSize * j) + 2, this.nButtonSize - 3, this.nButtonSize - 3);
+                        using (SolidBrush brush = new SolidBrush(this.arrColor[this.arrGroup[i, j]]))
+                        {
+                            graphics.FillRectangle(brush, this.nMargin + (this.nButtonSize * i) + 2, this.nMargin + (this.nButtonSize * j) + 2, this.nButtonSize - 3, this.nButtonSize - 3);
+                        }
                     }
                 }
             }
@@ -177,7 +180,8 @@ namespace NumberPlaceMakerForm.SurfaceSettingSystem
 
         private void Execute()
         {
-            Random random = new Random();
+            //500回続けて呼ばれても同じ乱数列にならないよう、時刻ではなくGuidから種を取る
+            Random random = new Random(Guid.NewGuid().GetHashCode());
             int num = random.Next(this.nSize);
             int index = num;
             do
@@ -290,7 +294,11 @@ namespace NumberPlaceMakerForm.SurfaceSettingSystem
                 return InputResult.Error;
             }
             this.arrGroup[X, Y] = nGroupNumber;
-            Graphics.FromImage(this.DisplayBitmapData).FillRectangle(new SolidBrush(this.arrColor[this.arrGroup[X, Y]]), this.nMargin + (this.nButtonSize * X) + 2, this.nMargin + (this.nButtonSize * Y) + 2, this.nButtonSize - 3, this.nButtonSize - 3);
+            using (Graphics graphics = Graphics.FromImage(this.DisplayBitmapData))
+            using (SolidBrush brush = new SolidBrush(this.arrColor[this.arrGroup[X, Y]]))
+            {
+                graphics.FillRectangle(brush, this.nMargin + (this.nButtonSize * X) + 2, this.nMargin + (this.nButtonSize * Y) + 2, this.nButtonSize - 3, this.nButtonSize - 3);
+            }
             this.SettingPictureBox.Invalidate();
             return InputResult.Success;
         }
@@ -662,7 +670,7 @@ namespace NumberPlaceMakerForm.SurfaceSettingSystem
             if (this.bInputCondition)
             {
                 Point point = this.SettingPictureBox.PointToClient(Control.MousePosition);
-                Point point2 = new Point((point.X - this.nMargin) / this.nButtonSize, (point.Y - this.nMargin) / this.nButtonSize);
+                Point point2 = new Point((int)Math.Floor((point.X - this.nMargin) / (double)this.nButtonSize), (int)Math.Floor((point.Y - this.nMargin) / (double)this.nButtonSize));
                 if ((point2.X < this.nSize) && (point2.X > -1))
                 {
                     if ((point2.Y < this.nSize) && (point2.Y > -1))

@@ -183,7 +183,7 @@ namespace NumberPlaceMakerForm.SurfaceSettingSystem
             // 初期化
             arrBitmap[nTemplateNumber] = new Bitmap(nMargin * 2 + nButtonSize * 9, nMargin * 2 + nButtonSize * 9);
             Graphics Gra = Graphics.FromImage(arrBitmap[nTemplateNumber]);
-            Gra.FillRectangle(new SolidBrush(Color.White), 0, 0,
+            Gra.FillRectangle(Brushes.White, 0, 0,
                 nMargin * 2 + nButtonSize * 9 - 1, nMargin * 2 + nButtonSize * 9 - 1);
 
             Pen FatBlack = new Pen(Color.Black, 3);

@@ -233,7 +233,8 @@ namespace NumberPlaceMakerForm.Tools
             }
 
             int i;
-            int A, B, C;
+            //階乗がintに収まらない要素数でも求められるよう、decimalで計算する
+            decimal A, B, C;
 
             A = 1;
             B = 1;
@@ -257,7 +258,7 @@ namespace NumberPlaceMakerForm.Tools
                 C = C * i;
                 i = i + 1;
             }
-            return A / (B * C);
+            return (int)(A / (B * C));
         }
     }
 }

@@ -100,7 +100,7 @@ namespace NumberPlaceMakerForm
 			this.FDialog.FontMustExist = true;
 			this.FDialog.ShowEffects = false;
 			this.FDialog.ShowHelp = false;
-			this.FDialog.ShowDialog();
+			if (this.FDialog.ShowDialog() != DialogResult.OK) return;
 			this.QFontName.Text = this.FDialog.Font.Name.ToString();
 			float f = this.FDialog.Font.Size;
 			if(f%1 >= 0.5)
@@ -114,27 +114,27 @@ namespace NumberPlaceMakerForm
 
 		private void QFontColorChange_Click(object sender, System.EventArgs e)
 		{
-			FontColorDialog.ShowDialog();
+			if (FontColorDialog.ShowDialog() != DialogResult.OK) return;
 			QFontColor.Text = DefaultCalc.ColorDialogToString(this.FontColorDialog);
 		}
 		private void ThickButton_Click(object sender, System.EventArgs e)
 		{
-			CDialog2.ShowDialog();
+			if (CDialog2.ShowDialog() != DialogResult.OK) return;
 			this.ThickLineColor.Text = DefaultCalc.ColorDialogToString(CDialog2);
 		}
 		private void ThinButton_Click(object sender, System.EventArgs e)
 		{
-			CDialog2.ShowDialog();
+			if (CDialog2.ShowDialog() != DialogResult.OK) return;
 			this.ThinLineColor.Text = DefaultCalc.ColorDialogToString(CDialog2);
 		}
 		private void BGSelectColorButton_Click(object sender, System.EventArgs e)
 		{
-			CDialog3.ShowDialog();
+			if (CDialog3.ShowDialog() != DialogResult.OK) return;
 			this.BGColor.Text = DefaultCalc.ColorDialogToString(CDialog3);
 		}
 		private void SDSelecColortButton_Click(object sender, System.EventArgs e)
 		{
-			CDialog4.ShowDialog();
+			if (CDialog4.ShowDialog() != DialogResult.OK) return;
 			this.SDColor.Text = DefaultCalc.ColorDialogToString(CDialog4);
 		}
 		private void ButtonOK_Click(object sender, System.EventArgs e)
@@ -191,7 +191,7 @@ namespace NumberPlaceMakerForm
 			this.FDialog.FontMustExist = true;
 			this.FDialog.ShowEffects = false;
 			this.FDialog.ShowHelp = false;
-			this.FDialog.ShowDialog();
+			if (this.FDialog.ShowDialog() != DialogResult.OK) return;
 			this.AFontName.Text = this.FDialog.Font.Name.ToString();
 			float f = this.FDialog.Font.Size;
 			if(f%1 >= 0.5)
@@ -204,13 +204,13 @@ namespace NumberPlaceMakerForm
 		}
 		private void AFontColorChange_Click(object sender, System.EventArgs e)
 		{
-			FontColorDialog.ShowDialog();
+			if (FontColorDialog.ShowDialog() != DialogResult.OK) return;
 			AFontColor.Text = DefaultCalc.ColorDialogToString(this.FontColorDialog);
 		}
 		private void CrossSelectButton_Click(object sender, System.EventArgs e)
 		{
-			CDialog4.ShowDialog();
-			this.CrossColor.Text = DefaultCalc.ColorDialogToString(CDialog4);
+			if (CDialog5.ShowDialog() != DialogResult.OK) return;
+			this.CrossColor.Text = DefaultCalc.ColorDialogToString(CDialog5);
 		}
 
 		//プロパティ

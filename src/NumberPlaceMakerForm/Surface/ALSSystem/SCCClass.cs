@@ -683,7 +683,7 @@ namespace NumberPlaceMakerForm.Surface.ALSSystem
                                     break;
                                 case InputResult.Error:
                                     if (bAlert) BS.DW.ShowAlert("「完全ループ」で" + PO.ToString() + "を否定する際にエラーが発生しました。", "解析エラー");
-                                    break;
+                                    return InputResult.Error;
                             }
                         }
                     }
@@ -708,7 +708,7 @@ namespace NumberPlaceMakerForm.Surface.ALSSystem
                                             break;
                                         case InputResult.Error:
                                             if (bAlert) BS.DW.ShowAlert("「完全ループ」で" + PO.ToString() + "を否定する際にエラーが発生しました。" , "解析エラー");
-                                            break;
+                                            return InputResult.Error;
                                     }
                                 }
                             }

@@ -195,10 +195,7 @@ namespace NumberPlaceMakerForm.Surface.Navigation
 			{
 				if (v.bPossible)
 				{
-					foreach (NavigationDataPossibility _NDP in PossibilityColorData)
-					{
-						if (_NDP.PO.Equals(v)) return;
-					}
+					if (PossibilityColorData.Exists(_NDP => _NDP.PO.Equals(v))) continue;
 					PossibilityColorData.Add(new NavigationDataPossibility(v, ColorSet.BGColor, ColorSet.TextColor));
 				}
 			}

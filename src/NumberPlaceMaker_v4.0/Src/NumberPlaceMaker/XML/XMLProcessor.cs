@@ -25,10 +25,10 @@ namespace NumberPlaceMakerForm.XML
         {
             System.Xml.Serialization.XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(XMLSaveClass));
             // Read
-            FileStream fs = new FileStream(sFileName, FileMode.Open);
-            XMLSaveClass XSC = (XMLSaveClass)serializer.Deserialize(fs);
-            fs.Close();
-            return XSC;
+            using (FileStream fs = new FileStream(sFileName, FileMode.Open))
+            {
+                return (XMLSaveClass)serializer.Deserialize(fs);
+            }
         }
     }
 }
