@@ -8,7 +8,7 @@ namespace NumberPlaceMakerForm
     public class RowPictureBox:PictureBox
     {
         int nBigButtonSize=40; //初期化
-        int nMarginX = 5; //マージン調整。中央揃えに調整してください。
+        int nMargin = 5; //マージン調整。中央揃えに調整してください。
 
         Bitmap BigRowNumberImage;
         Bitmap CurrentImage;
@@ -52,12 +52,12 @@ namespace NumberPlaceMakerForm
                     if (i < 9)
                     {
                         g.DrawString(
-                         (i+1).ToString(), font, Brushes.Black, new PointF(5, nBigButtonSize * i + nMarginX+10));
+                         (i+1).ToString(), font, Brushes.Black, new PointF(5, nBigButtonSize * i + nMargin+10));
                     }
                     else
                     {
                         g.DrawString(
-                         (i + 1).ToString(), font, Brushes.Black, new PointF(2, nBigButtonSize * i + nMarginX + 10));
+                         (i + 1).ToString(), font, Brushes.Black, new PointF(2, nBigButtonSize * i + nMargin + 10));
                     }
                 }
                 g.Dispose();
