@@ -108,7 +108,7 @@ namespace NumberPlaceMakerForm
             DW.Invoke((Action)(() =>
             {
                 this.OS.DrawAll();
-                this.OS.SaveCurrentBigImageAsPNG(this.GetImagePath(), bDeleteCandidate, this.Setting.ImageFormat);
+                this.OS.SaveCurrentBigImage(this.GetImagePath(), bDeleteCandidate, this.Setting.ImageFormat);
             }));
         }
 

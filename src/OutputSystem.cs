@@ -2024,7 +2024,7 @@ namespace NumberPlaceMakerForm
         #endregion
         #endregion
 
-        public void SaveCurrentBigImageAsPNG(string sFileName, bool bDeleteCandidate, ImageFormat format)
+        public void SaveCurrentBigImage(string sFileName, bool bDeleteCandidate, ImageFormat format)
         {
             Bitmap tmpBitmap = new Bitmap(this.BigPicBoxSize.Width, this.BigPicBoxSize.Height);
             Graphics g = Graphics.FromImage(tmpBitmap);
