@@ -23,8 +23,8 @@ namespace NumberPlaceMakerForm.SurfaceSettingSystem
         private bool _bInputCondition;
         private int nInputObject;
         private int nInputed;
-        private Pen Pen1;
-        private Pen Pen2;
+        private Pen ThickPen;
+        private Pen ThinPen;
         private IContainer components = null;
         private Label label1;
         private TextBox textBox1;
@@ -57,19 +57,19 @@ namespace NumberPlaceMakerForm.SurfaceSettingSystem
             this.BlankBitmapData = new Bitmap(this.SettingPictureBox.Size.Width, this.SettingPictureBox.Size.Height);
             Graphics graphics = Graphics.FromImage(this.BlankBitmapData);
             graphics.FillRectangle(Brushes.White, 0, 0, this.SettingPictureBox.Size.Width, this.SettingPictureBox.Size.Height);
-            this.Pen1 = new Pen(Color.Black, 3f);
-            this.Pen2 = new Pen(Color.Black, 1f);
-            graphics.DrawLine(this.Pen1, new Point(this.nMargin, this.nMargin), new Point(this.nMargin, this.nMargin + (this.nButtonSize * this.nSize)));
-            graphics.DrawLine(this.Pen1, new Point(this.nMargin, this.nMargin), new Point(this.nMargin + (this.nButtonSize * this.nSize), this.nMargin));
-            graphics.DrawLine(this.Pen1, new Point(this.nMargin, this.nMargin + (this.nButtonSize * this.nSize)), new Point(this.nMargin + (this.nButtonSize * this.nSize), this.nMargin + (this.nButtonSize * this.nSize)));
-            graphics.DrawLine(this.Pen1, new Point(this.nMargin + (this.nButtonSize * this.nSize), this.nMargin), new Point(this.nMargin + (this.nButtonSize * this.nSize), this.nMargin + (this.nButtonSize * this.nSize)));
+            this.ThickPen = new Pen(Color.Black, 3f);
+            this.ThinPen = new Pen(Color.Black, 1f);
+            graphics.DrawLine(this.ThickPen, new Point(this.nMargin, this.nMargin), new Point(this.nMargin, this.nMargin + (this.nButtonSize * this.nSize)));
+            graphics.DrawLine(this.ThickPen, new Point(this.nMargin, this.nMargin), new Point(this.nMargin + (this.nButtonSize * this.nSize), this.nMargin));
+            graphics.DrawLine(this.ThickPen, new Point(this.nMargin, this.nMargin + (this.nButtonSize * this.nSize)), new Point(this.nMargin + (this.nButtonSize * this.nSize), this.nMargin + (this.nButtonSize * this.nSize)));
+            graphics.DrawLine(this.ThickPen, new Point(this.nMargin + (this.nButtonSize * this.nSize), this.nMargin), new Point(this.nMargin + (this.nButtonSize * this.nSize), this.nMargin + (this.nButtonSize * this.nSize)));
             for (int i = 1; i < this.nSize; i++)
             {
-                graphics.DrawLine(this.Pen2, new Point(this.nMargin + (this.nButtonSize * i), this.nMargin), new Point(this.nMargin + (this.nButtonSize * i), this.nMargin + (this.nButtonSize * this.nSize)));
+                graphics.DrawLine(this.ThinPen, new Point(this.nMargin + (this.nButtonSize * i), this.nMargin), new Point(this.nMargin + (this.nButtonSize * i), this.nMargin + (this.nButtonSize * this.nSize)));
             }
             for (int j = 1; j < this.nSize; j++)
             {
-                graphics.DrawLine(this.Pen2, new Point(this.nMargin, this.nMargin + (this.nButtonSize * j)), new Point(this.nMargin + (this.nButtonSize * this.nSize), this.nMargin + (this.nButtonSize * j)));
+                graphics.DrawLine(this.ThinPen, new Point(this.nMargin, this.nMargin + (this.nButtonSize * j)), new Point(this.nMargin + (this.nButtonSize * this.nSize), this.nMargin + (this.nButtonSize * j)));
             }
             graphics.Dispose();
             this.DisplayBitmapData = new Bitmap(this.BlankBitmapData);
@@ -161,7 +161,7 @@ namespace NumberPlaceMakerForm.SurfaceSettingSystem
                 {
                     if (this.arrGroup[i, j] != this.arrGroup[i + 1, j])
                     {
-                        graphics.DrawLine(this.Pen1, this.nMargin + (this.nButtonSize * (i + 1)), this.nMargin + (this.nButtonSize * j), this.nMargin + (this.nButtonSize * (i + 1)), this.nMargin + (this.nButtonSize * (j + 1)));
+                        graphics.DrawLine(this.ThickPen, this.nMargin + (this.nButtonSize * (i + 1)), this.nMargin + (this.nButtonSize * j), this.nMargin + (this.nButtonSize * (i + 1)), this.nMargin + (this.nButtonSize * (j + 1)));
                     }
                 }
             }
@@ -171,7 +171,7 @@ namespace NumberPlaceMakerForm.SurfaceSettingSystem
                 {
                     if (this.arrGroup[k, m] != this.arrGroup[k, m + 1])
                     {
-                        graphics.DrawLine(this.Pen1, this.nMargin + (this.nButtonSize * k), this.nMargin + (this.nButtonSize * (m + 1)), this.nMargin + (this.nButtonSize * (k + 1)), this.nMargin + (this.nButtonSize * (m + 1)));
+                        graphics.DrawLine(this.ThickPen, this.nMargin + (this.nButtonSize * k), this.nMargin + (this.nButtonSize * (m + 1)), this.nMargin + (this.nButtonSize * (k + 1)), this.nMargin + (this.nButtonSize * (m + 1)));
                     }
                 }
             }
@@ -645,8 +645,8 @@ namespace NumberPlaceMakerForm.SurfaceSettingSystem
 
         ~SmallSurfaceSettingForm()
         {
-            this.Pen1.Dispose();
-            this.Pen2.Dispose();
+            this.ThickPen.Dispose();
+            this.ThinPen.Dispose();
             this.BlankBitmapData.Dispose();
             this.DisplayBitmapData.Dispose();
             this.LineBitmapData.Dispose();
