@@ -182,8 +182,8 @@ namespace NumberPlaceMakerForm.SurfaceSettingSystem
         {
             //500回続けて呼ばれても同じ乱数列にならないよう、時刻ではなくGuidから種を取る
             Random random = new Random(Guid.NewGuid().GetHashCode());
-            int num = random.Next(this.nSize);
-            int index = num;
+            int nStartGroup = random.Next(this.nSize);
+            int nGroup = nStartGroup;
             do
             {
                 List<Point> list = new List<Point>();
@@ -191,30 +191,30 @@ namespace NumberPlaceMakerForm.SurfaceSettingSystem
                 {
                     for (int k = 0; k < this.nSize; k++)
                     {
-                        if (this.arrGroup[j, k] == index)
+                        if (this.arrGroup[j, k] == nGroup)
                         {
-                            if ((j != 0) && (this.arrGroup[j - 1, k] != index))
+                            if ((j != 0) && (this.arrGroup[j - 1, k] != nGroup))
                             {
                                 if (this.IsPossibleToErode(j - 1, k))
                                 {
                                     list.Add(new Point(j - 1, k));
                                 }
                             }
-                            if ((k != 0) && (this.arrGroup[j, k - 1] != index))
+                            if ((k != 0) && (this.arrGroup[j, k - 1] != nGroup))
                             {
                                 if (this.IsPossibleToErode(j, k - 1))
                                 {
                                     list.Add(new Point(j, k - 1));
                                 }
                             }
-                            if ((j != (this.nSize - 1)) && (this.arrGroup[j + 1, k] != index))
+                            if ((j != (this.nSize - 1)) && (this.arrGroup[j + 1, k] != nGroup))
                             {
                                 if (this.IsPossibleToErode(j + 1, k))
                                 {
                                     list.Add(new Point(j + 1, k));
                                 }
                             }
-                            if ((k != (this.nSize - 1)) && (this.arrGroup[j, k + 1] != index))
+                            if ((k != (this.nSize - 1)) && (this.arrGroup[j, k + 1] != nGroup))
                             {
                                 if (this.IsPossibleToErode(j, k + 1))
                                 {
@@ -224,52 +224,52 @@ namespace NumberPlaceMakerForm.SurfaceSettingSystem
                         }
                     }
                 }
-                int index2 = random.Next(list.Count);
-                int num4 = this.arrGroup[list[index2].X, list[index2].Y];
-                this.arrGroup[list[index2].X, list[index2].Y] = index;
-                index = num4;
+                int nPick = random.Next(list.Count);
+                int nErodedGroup = this.arrGroup[list[nPick].X, list[nPick].Y];
+                this.arrGroup[list[nPick].X, list[nPick].Y] = nGroup;
+                nGroup = nErodedGroup;
             }
-            while (num != index);
+            while (nStartGroup != nGroup);
         }
 
         public void GroupAdjustment()
         {
-            int[] numArray = new int[this.nSize];
-            int num2 = 0;
+            int[] arrNewNumber = new int[this.nSize];
+            int nNextNumber = 0;
             for (int i = 0; i < this.nSize; i++)
             {
-                numArray[i] = this.nSize;
+                arrNewNumber[i] = this.nSize;
             }
-            bool[] flagArray = new bool[this.nSize];
+            bool[] arrFound = new bool[this.nSize];
             for (int j = 0; j < this.nSize; j++)
             {
-                flagArray[j] = false;
+                arrFound[j] = false;
             }
             for (int k = 0; k < this.nSize; k++)
             {
                 for (int m = 0; m < this.nSize; m++)
                 {
-                    if (!flagArray[this.arrGroup[m, k]])
+                    if (!arrFound[this.arrGroup[m, k]])
                     {
-                        flagArray[this.arrGroup[m, k]] = true;
-                        numArray[this.arrGroup[m, k]] = num2;
-                        num2++;
-                        if (num2 == this.nSize)
+                        arrFound[this.arrGroup[m, k]] = true;
+                        arrNewNumber[this.arrGroup[m, k]] = nNextNumber;
+                        nNextNumber++;
+                        if (nNextNumber == this.nSize)
                         {
                             break;
                         }
                     }
                 }
-                if (num2 == this.nSize)
+                if (nNextNumber == this.nSize)
                 {
                     break;
                 }
             }
             for (int n = 0; n < this.nSize; n++)
             {
-                for (int num8 = 0; num8 < this.nSize; num8++)
+                for (int m = 0; m < this.nSize; m++)
                 {
-                    this.arrGroup[n, num8] = numArray[this.arrGroup[n, num8]];
+                    this.arrGroup[n, m] = arrNewNumber[this.arrGroup[n, m]];
                 }
             }
             this.DrawAll();
@@ -504,21 +504,21 @@ namespace NumberPlaceMakerForm.SurfaceSettingSystem
 
         private bool IsPossibleToErode(int X, int Y)
         {
-            int num = this.arrGroup[X, Y];
+            int nGroup = this.arrGroup[X, Y];
             List<Point> list = new List<Point>();
-            if ((X != 0) && (this.arrGroup[X - 1, Y] == num))
+            if ((X != 0) && (this.arrGroup[X - 1, Y] == nGroup))
             {
                 list.Add(new Point(X - 1, Y));
             }
-            if ((Y != 0) && (this.arrGroup[X, Y - 1] == num))
+            if ((Y != 0) && (this.arrGroup[X, Y - 1] == nGroup))
             {
                 list.Add(new Point(X, Y - 1));
             }
-            if ((X != (this.nSize - 1)) && (this.arrGroup[X + 1, Y] == num))
+            if ((X != (this.nSize - 1)) && (this.arrGroup[X + 1, Y] == nGroup))
             {
                 list.Add(new Point(X + 1, Y));
             }
-            if ((Y != (this.nSize - 1)) && (this.arrGroup[X, Y + 1] == num))
+            if ((Y != (this.nSize - 1)) && (this.arrGroup[X, Y + 1] == nGroup))
             {
                 list.Add(new Point(X, Y + 1));
             }
@@ -530,34 +530,34 @@ namespace NumberPlaceMakerForm.SurfaceSettingSystem
                 case 2:
                     if ((list[0].X != list[1].X) && (list[0].Y != list[1].Y))
                     {
-                        return (this.arrGroup[list[0].X, list[1].Y] == num) && (this.arrGroup[list[1].X, list[0].Y] == num);
+                        return (this.arrGroup[list[0].X, list[1].Y] == nGroup) && (this.arrGroup[list[1].X, list[0].Y] == nGroup);
                     }
                     return false;
 
                 case 3:
                     if ((list[0].X == X) && (list[1].X == X))
                     {
-                        return (this.arrGroup[list[2].X, list[0].Y] == num) && (this.arrGroup[list[2].X, list[1].Y] == num);
+                        return (this.arrGroup[list[2].X, list[0].Y] == nGroup) && (this.arrGroup[list[2].X, list[1].Y] == nGroup);
                     }
                     if ((list[2].X == X) && (list[1].X == X))
                     {
-                        return (this.arrGroup[list[0].X, list[2].Y] == num) && (this.arrGroup[list[0].X, list[1].Y] == num);
+                        return (this.arrGroup[list[0].X, list[2].Y] == nGroup) && (this.arrGroup[list[0].X, list[1].Y] == nGroup);
                     }
                     if ((list[0].X == X) && (list[2].X == X))
                     {
-                        return (this.arrGroup[list[1].X, list[0].Y] == num) && (this.arrGroup[list[1].X, list[2].Y] == num);
+                        return (this.arrGroup[list[1].X, list[0].Y] == nGroup) && (this.arrGroup[list[1].X, list[2].Y] == nGroup);
                     }
                     if ((list[0].Y == Y) && (list[1].Y == Y))
                     {
-                        return (this.arrGroup[list[0].X, list[2].Y] == num) && (this.arrGroup[list[1].X, list[2].Y] == num);
+                        return (this.arrGroup[list[0].X, list[2].Y] == nGroup) && (this.arrGroup[list[1].X, list[2].Y] == nGroup);
                     }
                     if ((list[2].Y == Y) && (list[1].Y == Y))
                     {
-                        return (this.arrGroup[list[2].X, list[0].Y] == num) && (this.arrGroup[list[1].X, list[0].Y] == num);
+                        return (this.arrGroup[list[2].X, list[0].Y] == nGroup) && (this.arrGroup[list[1].X, list[0].Y] == nGroup);
                     }
                     if ((list[0].Y == Y) && (list[2].Y == Y))
                     {
-                        return (this.arrGroup[list[0].X, list[1].Y] == num) && (this.arrGroup[list[2].X, list[1].Y] == num);
+                        return (this.arrGroup[list[0].X, list[1].Y] == nGroup) && (this.arrGroup[list[2].X, list[1].Y] == nGroup);
                     }
                     break;
             }
@@ -566,19 +566,19 @@ namespace NumberPlaceMakerForm.SurfaceSettingSystem
 
         private void OKButton_Click(object sender, EventArgs e)
         {
-            int num = 0;
-            int num2 = 0;
+            int nPositionX = 0;
+            int nPositionY = 0;
             try
             {
-                num = int.Parse(this.textBox1.Text);
-                num2 = int.Parse(this.textBox2.Text);
+                nPositionX = int.Parse(this.textBox1.Text);
+                nPositionY = int.Parse(this.textBox2.Text);
             }
             catch
             {
                 MessageBox.Show("「座標」には半角数字を入力してください。", "エラー");
                 return;
             }
-            if ((num <= 0) || (num2 <= 0))
+            if ((nPositionX <= 0) || (nPositionY <= 0))
             {
                 MessageBox.Show("「座標」には自然数を入力してください。", "エラー");
             }
@@ -589,8 +589,8 @@ namespace NumberPlaceMakerForm.SurfaceSettingSystem
             else
             {
                 SmallSurfaceData ssdAnother = new SmallSurfaceData(this.nSize) {
-                    nUserPositionX = num,
-                    nUserPositionY = num2,
+                    nUserPositionX = nPositionX,
+                    nUserPositionY = nPositionY,
                     bCross = this.checkBox1.Checked,
                     arrGroupSetting = this.arrGroup
                 };
@@ -670,12 +670,12 @@ namespace NumberPlaceMakerForm.SurfaceSettingSystem
             if (this.bInputCondition)
             {
                 Point point = this.SettingPictureBox.PointToClient(Control.MousePosition);
-                Point point2 = new Point((int)Math.Floor((point.X - this.nMargin) / (double)this.nButtonSize), (int)Math.Floor((point.Y - this.nMargin) / (double)this.nButtonSize));
-                if ((point2.X < this.nSize) && (point2.X > -1))
+                Point cell = new Point((int)Math.Floor((point.X - this.nMargin) / (double)this.nButtonSize), (int)Math.Floor((point.Y - this.nMargin) / (double)this.nButtonSize));
+                if ((cell.X < this.nSize) && (cell.X > -1))
                 {
-                    if ((point2.Y < this.nSize) && (point2.Y > -1))
+                    if ((cell.Y < this.nSize) && (cell.Y > -1))
                     {
-                        if (this.SetGroup(point2.X, point2.Y, this.nInputObject) != InputResult.Error)
+                        if (this.SetGroup(cell.X, cell.Y, this.nInputObject) != InputResult.Error)
                         {
                             this.nInputed++;
                             if (this.nInputed == this.nSize)
