@@ -244,15 +244,15 @@ namespace NumberPlaceMakerForm.Surface
             }
             HashSet<int> combi2;
 
-            foreach (var tmp1 in combi1)
+            foreach (var combi in combi1)
             {
                 combi2 = new HashSet<int>();
                 for (int i = 0; i < this.nNumberOfButtons; i++)
                 {
                     Possibilities[i].Clear();
                 }
-                //combi2にBase1のtmp1のボタンたちが含まれる、あるいはこれからなるであろう数が含まれるようなボタンの番号を格納する
-                foreach (var b in tmp1)
+                //combi2にBase1のcombiのボタンたちが含まれる、あるいはこれからなるであろう数が含まれるようなボタンの番号を格納する
+                foreach (var b in combi)
                 {
                     for (int i = 0; i < nSize; i++)
                     {
@@ -281,38 +281,38 @@ namespace NumberPlaceMakerForm.Surface
                     {
                         Child[i] = null;
                     }
-                    foreach (var tmp3 in combi2.TypeMatch<int>(combi2.Count() - nNumberOfButtons + 1))
+                    foreach (var arrIndex in combi2.TypeMatch<int>(combi2.Count() - nNumberOfButtons + 1))
                     {
-                        //Possibilitesのtmp3番に入っている可能性の組み合わせの対象となっている数が、一意に決まるかを確認する
+                        //PossibilitesのarrIndex番に入っている可能性の組み合わせの対象となっている数が、一意に決まるかを確認する
                         HashSet<PossibilityObject> NotPossibilities = null;
-                        foreach (var tmp4 in tmp3)
+                        foreach (var nIndex in arrIndex)
                         {
-                            //Possibilities[tmp4]で得られる可能性が二つ以上見つかった場合は
-                            if (Child[tmp4] == null)
+                            //Possibilities[nIndex]で得られる可能性が二つ以上見つかった場合は
+                            if (Child[nIndex] == null)
                             {
-                                Child[tmp4] = new List<PossibilityObject>();
-                                if (Possibilities[tmp4].Count() == 1)
+                                Child[nIndex] = new List<PossibilityObject>();
+                                if (Possibilities[nIndex].Count() == 1)
                                 {
-                                    Child[tmp4].AddRange(Possibilities[tmp4].ElementAt(0).LookAtPOList);
+                                    Child[nIndex].AddRange(Possibilities[nIndex].ElementAt(0).LookAtPOList);
                                 }
                                 else
                                 {
-                                    var tmp5 = new HashSet<PossibilityObject>();
-                                    foreach (var tmp6 in Possibilities[tmp4].ElementAt(0).LookAtPOList)
+                                    var CommonLookAt = new HashSet<PossibilityObject>();
+                                    foreach (var po in Possibilities[nIndex].ElementAt(0).LookAtPOList)
                                     {
-                                        tmp5.Add(tmp6);
+                                        CommonLookAt.Add(po);
                                     }
-                                    for (int tmp7 = 1; tmp7 < Possibilities[tmp4].Count(); tmp7++)
+                                    for (int k = 1; k < Possibilities[nIndex].Count(); k++)
                                     {
-                                        tmp5.IntersectWith(Possibilities[tmp4].ElementAt(tmp7).LookAtPOList);
+                                        CommonLookAt.IntersectWith(Possibilities[nIndex].ElementAt(k).LookAtPOList);
                                     }
-                                    Child[tmp4].AddRange(tmp5);
+                                    Child[nIndex].AddRange(CommonLookAt);
                                 }
-                                for (int i = 0; i < Child[tmp4].Count; i++)
+                                for (int i = 0; i < Child[nIndex].Count; i++)
                                 {
-                                    if (!Child[tmp4][i].bPossible)
+                                    if (!Child[nIndex][i].bPossible)
                                     {
-                                        Child[tmp4].RemoveAt(i);
+                                        Child[nIndex].RemoveAt(i);
                                         i--;
                                     }
                                 }
@@ -323,25 +323,25 @@ namespace NumberPlaceMakerForm.Surface
                             if (NotPossibilities == null)
                             {
                                 NotPossibilities = new HashSet<PossibilityObject>();
-                                foreach (var v in Child[tmp4])
+                                foreach (var v in Child[nIndex])
                                 {
                                     NotPossibilities.Add(v);
                                 }
                             }
                             else
                             {
-                                NotPossibilities.IntersectWith(Child[tmp4]);
+                                NotPossibilities.IntersectWith(Child[nIndex]);
                             }
                             if (NotPossibilities.Count() == 0) { break; }
                         }
 
                         //n個の数が出る箇所の可能性
                         List<PossibilityObject> Possibility = new List<PossibilityObject>();
-                        foreach (var tmp10 in combi2)
+                        foreach (var comb in combi2)
                         {
-                            foreach (var tmp11 in Possibilities[tmp10])
+                            foreach (var pb in Possibilities[comb])
                             {
-                                Possibility.AddRange(tmp11.ReadOnlyPossibilityList);
+                                Possibility.AddRange(pb.ReadOnlyPossibilityList);
                             }
                         }
 
@@ -354,12 +354,12 @@ namespace NumberPlaceMakerForm.Surface
                             {
                                 var NDS = new NavigationDataSet(BS);
                                 //言及
-                                foreach (var tmp20 in NotPossibilities)
+                                foreach (var po in NotPossibilities)
                                 {
-                                    tmp20.AddNDS(NDS);
-                                    NDS.AddEO(new DeletePossibilityEditOrder(tmp20));
+                                    po.AddNDS(NDS);
+                                    NDS.AddEO(new DeletePossibilityEditOrder(po));
                                 }
-                                foreach (var button in tmp1)
+                                foreach (var button in combi)
                                 {
                                     foreach (var possibility in button.arrPossibility)
                                     {
@@ -377,12 +377,12 @@ namespace NumberPlaceMakerForm.Surface
                                     {
                                         buttonArray2.Add(List2.ElementAt(comb));
                                     }
-                                    g.CreateFinnedFishExplanation(nNumberOfButtons, tmp1, buttonArray2, Possibility, NotPossibilities, TT, NDS);
+                                    g.CreateFinnedFishExplanation(nNumberOfButtons, combi, buttonArray2, Possibility, NotPossibilities, TT, NDS);
                                 }
                             }
-                            foreach (var tmp12 in NotPossibilities)
+                            foreach (var po in NotPossibilities)
                             {
-                                if (tmp12.Disable() == InputResult.Error)
+                                if (po.Disable() == InputResult.Error)
                                 {
                                     if (bAlert) { BS.DW.ShowAlert("Finned Fish系解法の途中でエラーが発生しました。\n可能性を正常に排除できません。", "エラー"); }
                                     return InputResult.Error;
