@@ -417,7 +417,6 @@ namespace NumberPlaceMakerForm.Surface
 
             foreach (var tmps in list1.TypeMatch<ButtonElement>(nNumberOfButtons))
             {
-                var tmp = tmps;
                 var PossibilityList = new List<PossibilityBase>[nSize];
                 for (int i = 0; i < nSize; i++)
                 {
@@ -429,7 +428,7 @@ namespace NumberPlaceMakerForm.Surface
                     PossibilityNumberContained[i] = false;
                 }
 
-                foreach (var button in tmp)
+                foreach (var button in tmps)
                 {
                     for (int i = 0; i < nSize; i++)
                     {
