@@ -81,7 +81,7 @@ namespace NumberPlaceMakerForm.Surface
 
             string sTitleA = "LockedCandidate";
 
-            var HS = new HashSet<ButtonEx>(from TurpleArray in TruePOList from Button in TurpleArray.ReadOnlyPossibilityList where Button.bPossible select (Button ).Button);
+            var HS = new HashSet<ButtonEx>(from PB in TruePOList from PO in PB.ReadOnlyPossibilityList where PO.bPossible select (PO ).Button);
 
             string sButtonList = "[" + (from Button in HS orderby Button select Button ).ListToString() + "]";
 
