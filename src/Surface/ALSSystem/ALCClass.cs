@@ -85,10 +85,10 @@ namespace NumberPlaceMakerForm.Surface.ALSSystem
         /// <param name="OutputType">ナビゲーションの属性</param>
         public override void CreateNavigationDataCreateVersion(NavigationData ND, int nALSALCNumber, LinkNavigationType OutputType)
         {
-            List<int> value = new List<int>();
-            foreach (NumberButton temp3 in NumberButtonList)
+            List<int> NumberList = new List<int>();
+            foreach (NumberButton NB in NumberButtonList)
             {
-                value.Add(temp3.n);
+                NumberList.Add(NB.n);
             }
             ND.AddButtonColor(g, ColorSelector.LSColor_Yellow);
             ND.ClearButtonColor(ButtonList);
@@ -100,20 +100,20 @@ namespace NumberPlaceMakerForm.Surface.ALSSystem
             {
                 //解説生成
                 ND.sTitle = "ALC形成解説";
-                ND.sContent = "ピンク色・黄色で示されたグループにおいて、数字" + value.ListToString() + "(" + value.Count.ToString() + "個)に注目します。\n"
-                    + "これらの数字に入りうる全てのマスがピンク色で示されており、そのようなマスは" + (value.Count + 1).ToString() + "個です。\n"
+                ND.sContent = "ピンク色・黄色で示されたグループにおいて、数字" + NumberList.ListToString() + "(" + NumberList.Count.ToString() + "個)に注目します。\n"
+                    + "これらの数字に入りうる全てのマスがピンク色で示されており、そのようなマスは" + (NumberList.Count + 1).ToString() + "個です。\n"
                     + "従って、これらの可能性はALCを形成していることになります。\n"
-                    + "言い換えると、ピンク色のマスが" + value.ToList().ListToString() + "全てを解に持たないならば、\nこれらの数字は全てピンク色で示されたマスに必ず入ることを意味します。";
+                    + "言い換えると、ピンク色のマスが" + NumberList.ToList().ListToString() + "全てを解に持たないならば、\nこれらの数字は全てピンク色で示されたマスに必ず入ることを意味します。";
             }
             else
             {
                 //解説生成
                 ND.sTitle = "強いリンクの形成";
-                ND.sContent = "ピンク色・黄色で示されたグループにおいて、数字" + value.ListToString() + "に注目します。\n"
-                    + value.ListToString() + "が入りうるマスは" + ButtonList.ListToString() + "(ピンク色)です。\n"
-                    + "これらのマスでは、一方に" + value.ListToString() + "が入らないならば他方に" + value.ListToString() + "が入る、"
+                ND.sContent = "ピンク色・黄色で示されたグループにおいて、数字" + NumberList.ListToString() + "に注目します。\n"
+                    + NumberList.ListToString() + "が入りうるマスは" + ButtonList.ListToString() + "(ピンク色)です。\n"
+                    + "これらのマスでは、一方に" + NumberList.ListToString() + "が入らないならば他方に" + NumberList.ListToString() + "が入る、"
                     + "という関係が成り立ちます。\n"
-                    + "つまり、" + ButtonList.ListToString() + "での" + value.ListToString() + "の可能性の間には強いリンクが存在します。";
+                    + "つまり、" + ButtonList.ListToString() + "での" + NumberList.ListToString() + "の可能性の間には強いリンクが存在します。";
             }
 
 

@@ -55,13 +55,13 @@ namespace NumberPlaceMakerForm.Surface.ALSSystem
             {
                 CommonButtonList1.Add(CommonButton);
             }
-            foreach (PossibilityObject temp1 in POList1)
+            foreach (PossibilityObject PO in POList1)
             {
-                ButtonList.Add(temp1.Button);
-                if (temp1.Equals(POList1.ElementAt(0)) == false)
+                ButtonList.Add(PO.Button);
+                if (PO.Equals(POList1.ElementAt(0)) == false)
                 {
                     //共有できるボタンを特定する
-                    CommonButtonList1 = CommonButtonList1.GetListOverlap(temp1.RealButtonList);
+                    CommonButtonList1 = CommonButtonList1.GetListOverlap(PO.RealButtonList);
                 }
             }
             if (CommonButtonList1.Count == 0)
@@ -78,13 +78,13 @@ namespace NumberPlaceMakerForm.Surface.ALSSystem
             {
                 CommonButtonList2.Add(CommonButton);
             }
-            foreach (PossibilityObject temp1 in POList2)
+            foreach (PossibilityObject PO in POList2)
             {
-                ButtonList.Add(temp1.Button);
-                if (temp1.Equals(POList2.ElementAt(0)) == false)
+                ButtonList.Add(PO.Button);
+                if (PO.Equals(POList2.ElementAt(0)) == false)
                 {
                     //共有できるボタンを特定する
-                    CommonButtonList2 = CommonButtonList2.GetListOverlap(temp1.RealButtonList);
+                    CommonButtonList2 = CommonButtonList2.GetListOverlap(PO.RealButtonList);
                 }
             }
             if (CommonButtonList2.Count == 0)
@@ -117,28 +117,28 @@ namespace NumberPlaceMakerForm.Surface.ALSSystem
                 this.ButtonList.Add(Button);
             }
             this.NumberList = new HashSet<int>();
-            foreach (int temp4 in NumberList)
+            foreach (int nNumber in NumberList)
             {
-                this.NumberList.Add(temp4);
+                this.NumberList.Add(nNumber);
             }
             if (this.ButtonList.Count() != this.NumberList.Count() - 1)
             {
                 throw new InvalidOperationException("ALS作成過程で、マスの数と数字の数が一致していません。");
             }
 
-            foreach (int nButton in this.NumberList)
+            foreach (int nNumber in this.NumberList)
             {
                 List<ButtonEx> TemporalList = new List<ButtonEx>();
                 foreach (ButtonEx ButtonInList in this.ButtonList)
                 {
                     //もし、共有マスであれば
-                    if (ButtonInList.IsExist(nButton))
+                    if (ButtonInList.IsExist(nNumber))
                     {
                         TemporalList.Add(ButtonInList);
                     }
                 }
                 //ボタンからグループ可能性を作り、DGPListに追加する
-                this.DGPList.Add(SenderGroup.GetNumberButton(nButton).GetDGP(TemporalList));
+                this.DGPList.Add(SenderGroup.GetNumberButton(nNumber).GetDGP(TemporalList));
             }
 
             //[DGP用メソッドを使用して、このGroupPossibilityがALSに含まれることを知らせる]
