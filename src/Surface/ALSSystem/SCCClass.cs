@@ -668,10 +668,10 @@ namespace NumberPlaceMakerForm.Surface.ALSSystem
             {
                 if (!bCloseLimit)
                 {
-                    var bTsuka = LookAtPOList.Intersect(ShadowSCC.LookAtPOList);
-                    InputResult bResult = InputResult.NotChanged;
-                    if (bTsuka.Count() == 0) return InputResult.NotChanged;
-                    foreach (var PO in bTsuka)
+                    var CommonPOList = LookAtPOList.Intersect(ShadowSCC.LookAtPOList);
+                    InputResult Result = InputResult.NotChanged;
+                    if (CommonPOList.Count() == 0) return InputResult.NotChanged;
+                    foreach (var PO in CommonPOList)
                     {
                         if (PO.bPossible)
                         {
@@ -679,7 +679,7 @@ namespace NumberPlaceMakerForm.Surface.ALSSystem
                             switch (IR)
                             {
                                 case InputResult.Success:
-                                    bResult = InputResult.Success;
+                                    Result = InputResult.Success;
                                     break;
                                 case InputResult.Error:
                                     if (bAlert) BS.DW.ShowAlert("「完全ループ」で" + PO.ToString() + "を否定する際にエラーが発生しました。", "解析エラー");
@@ -687,11 +687,11 @@ namespace NumberPlaceMakerForm.Surface.ALSSystem
                             }
                         }
                     }
-                    return bResult;
+                    return Result;
                 }
                 else
                 {
-                    InputResult bResult = InputResult.NotChanged;
+                    InputResult Result = InputResult.NotChanged;
                     foreach (var DGP in LOList)
                     {
                         foreach (var DGP2 in ShadowSCC.LOList)
@@ -704,7 +704,7 @@ namespace NumberPlaceMakerForm.Surface.ALSSystem
                                     switch (IR)
                                     {
                                         case InputResult.Success:
-                                            bResult = InputResult.Success;
+                                            Result = InputResult.Success;
                                             break;
                                         case InputResult.Error:
                                             if (bAlert) BS.DW.ShowAlert("「完全ループ」で" + PO.ToString() + "を否定する際にエラーが発生しました。" , "解析エラー");
@@ -714,7 +714,7 @@ namespace NumberPlaceMakerForm.Surface.ALSSystem
                             }
                         }
                     }
-                    return bResult;
+                    return Result;
                 }
 
             }
@@ -1207,9 +1207,9 @@ namespace NumberPlaceMakerForm.Surface.ALSSystem
                 {
                     foreach (var RDGP in LOList)
                     {
-                        var bTsuka = tDGP2.LookAtPOList.Intersect(RDGP.LookAtPOList);
+                        var CommonPOList = tDGP2.LookAtPOList.Intersect(RDGP.LookAtPOList);
                         var DisablePOList = new List<PossibilityObject>();
-                        foreach (var PO in bTsuka)
+                        foreach (var PO in CommonPOList)
                         {
                             if (PO.bPossible)
                             {
