@@ -780,7 +780,7 @@ namespace NumberPlaceMakerForm.Surface.ALSSystem
                     RootList.AddRange(SearchConnectionInSCC(DGP1, ToLink));
                     RootList.Add(DGP2);
                     RootList.AddRange(SearchConnectionInSCC(FromLink, DGP1));
-                    var CLoopDisablePO = GetDsiablePOListByCompleteLoop(RootList, bCloseLimit);
+                    var CLoopDisablePO = GetDisablePOListByCompleteLoop(RootList, bCloseLimit);
 
                     bool bCombo = true;
                     if ((RootList.Count - 3) % 4 != 0)
@@ -943,7 +943,7 @@ namespace NumberPlaceMakerForm.Surface.ALSSystem
             return InputResult.Success;
         }
 
-        public Tuple<HashSet<PossibilityObject>,List<Tuple<GroupPossibility,GroupPossibility,List<PossibilityObject>>>> GetDsiablePOListByCompleteLoop ( List<GroupPossibility> LinkList , bool bCloseLimit )
+        public Tuple<HashSet<PossibilityObject>,List<Tuple<GroupPossibility,GroupPossibility,List<PossibilityObject>>>> GetDisablePOListByCompleteLoop ( List<GroupPossibility> LinkList , bool bCloseLimit )
         {
             var DisPOList2 = new List<Tuple<GroupPossibility, GroupPossibility, List<PossibilityObject>>>();
             HashSet<PossibilityObject> DisPOList1 = new HashSet<PossibilityObject>();
