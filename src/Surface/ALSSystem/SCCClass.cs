@@ -343,63 +343,63 @@ namespace NumberPlaceMakerForm.Surface.ALSSystem
 
             foreach (var SCCD in RootList)
             {
-                GroupPossibility DGP2 = null;
-                GroupPossibility DGP3 = null;
-                GroupPossibility DGP5 = null;
-                GroupPossibility DGP11 = null;
+                GroupPossibility StrongToDGP = null;
+                GroupPossibility WeakToDGP = null;
+                GroupPossibility WeakFromDGP = null;
+                GroupPossibility StrongFromDGP = null;
 
-                DGP2 = DGPSelected.IsStrongLinkedToSCCDirectly(SCCD.Item2[0]);
-                if (DGP2 == null)
+                StrongToDGP = DGPSelected.IsStrongLinkedToSCCDirectly(SCCD.Item2[0]);
+                if (StrongToDGP == null)
                 {
                     foreach (GroupPossibility dgp in DGPSelected.SCC.LOList)
                     {
-                        DGP2 = dgp.IsStrongLinkedToSCCDirectly(SCCD.Item2[0]);
-                        if (DGP2 != null)
+                        StrongToDGP = dgp.IsStrongLinkedToSCCDirectly(SCCD.Item2[0]);
+                        if (StrongToDGP != null)
                         {
-                            DGP11 = dgp;
+                            StrongFromDGP = dgp;
                             break;
                         }
                     }
                 }
                 else
                 {
-                    DGP11 = DGPSelected;
+                    StrongFromDGP = DGPSelected;
                 }
 
-                if (DGP2 == null)
+                if (StrongToDGP == null)
                 {
                     throw new InvalidOperationException();
                 }
 
-                ConnectionList.AddRange(DGPSelected.SCC.SearchConnectionInSCC(DGPSelected, DGP11));
+                ConnectionList.AddRange(DGPSelected.SCC.SearchConnectionInSCC(DGPSelected, StrongFromDGP));
 
-                DGP3 = DGP2.IsWeakLinkedToSCCDirectly(SCCD.Item1);
-                if (DGP3 == null)
+                WeakToDGP = StrongToDGP.IsWeakLinkedToSCCDirectly(SCCD.Item1);
+                if (WeakToDGP == null)
                 {
-                    foreach (GroupPossibility dgp in DGP2.SCC.LOList)
+                    foreach (GroupPossibility dgp in StrongToDGP.SCC.LOList)
                     {
-                        DGP3 = dgp.IsWeakLinkedToSCCDirectly(SCCD.Item1);
-                        if (DGP3 != null)
+                        WeakToDGP = dgp.IsWeakLinkedToSCCDirectly(SCCD.Item1);
+                        if (WeakToDGP != null)
                         {
-                            DGP5 = dgp;
+                            WeakFromDGP = dgp;
                             break;
                         }
                     }
                 }
                 else
                 {
-                    DGP5 = DGP2;
+                    WeakFromDGP = StrongToDGP;
                 }
 
-                if (DGP3 == null)
+                if (WeakToDGP == null)
                 {
                     throw new InvalidOperationException();
                 }
 
-                var TmpList = DGP2.SCC.SearchConnectionInSCC(DGP5, DGP2);
+                var TmpList = StrongToDGP.SCC.SearchConnectionInSCC(WeakFromDGP, StrongToDGP);
                 TmpList.Reverse();
                 ConnectionList.AddRange(TmpList);
-                DGPSelected = DGP3;
+                DGPSelected = WeakToDGP;
             }
 
             ConnectionList.AddRange(DGPTo.SCC.SearchConnectionInSCC(DGPSelected, DGPTo));
