@@ -531,13 +531,13 @@ namespace NumberPlaceMakerForm.Surface
 
             for (int i = 0; i < GroupList.Count; i++)
             {
-                InputResult Riri = GroupList[i].Basic(bNavigation, bOutput, bAlert);
-                if (Riri == InputResult.Success)
+                InputResult result = GroupList[i].Basic(bNavigation, bOutput, bAlert);
+                if (result == InputResult.Success)
                 {
-                    if (bNavigation) return Riri;
-                    ir = Riri;
+                    if (bNavigation) return result;
+                    ir = result;
                 }
-                else if (Riri == InputResult.Error)
+                else if (result == InputResult.Error)
                 {
                     return InputResult.Error;
                 }
@@ -556,12 +556,12 @@ namespace NumberPlaceMakerForm.Surface
             {
                 foreach (ColRowGroup crg in arrColRowGroup)
                 {
-                    InputResult Riri = crg.FinnedFish(i, bNavigation, bOutput, bAlert);
-                    if (Riri == InputResult.Success)
+                    InputResult result = crg.FinnedFish(i, bNavigation, bOutput, bAlert);
+                    if (result == InputResult.Success)
                     {
                         return InputResult.Success;
                     }
-                    else if (Riri == InputResult.Error)
+                    else if (result == InputResult.Error)
                     {
                         return InputResult.Error;
                     }
@@ -582,13 +582,13 @@ namespace NumberPlaceMakerForm.Surface
 
             for (int i = 0; i < GroupList.Count; i++)
             {
-                InputResult Riri = GroupList[i].NewTurples(nNumberOfButtons, bNavigation, bOutput, bAlert);
-                if (Riri == InputResult.Success)
+                InputResult result = GroupList[i].NewTurples(nNumberOfButtons, bNavigation, bOutput, bAlert);
+                if (result == InputResult.Success)
                 {
-                    if (bNavigation) return Riri;
-                    ir = Riri;
+                    if (bNavigation) return result;
+                    ir = result;
                 }
-                else if (Riri == InputResult.Error)
+                else if (result == InputResult.Error)
                 {
                     return InputResult.Error;
                 }
@@ -609,13 +609,13 @@ namespace NumberPlaceMakerForm.Surface
 
             foreach (ColRowGroup cr in arrColRowGroup)
             {
-                InputResult Riri = cr.NewTurples(nNumberOfGroups, bNavigation, bOutput, bAlert);
-                if (Riri == InputResult.Success)
+                InputResult result = cr.NewTurples(nNumberOfGroups, bNavigation, bOutput, bAlert);
+                if (result == InputResult.Success)
                 {
-                    if (bNavigation) return Riri;
-                    ir = Riri;
+                    if (bNavigation) return result;
+                    ir = result;
                 }
-                else if (Riri == InputResult.Error)
+                else if (result == InputResult.Error)
                 {
                     return InputResult.Error;
                 }
@@ -634,13 +634,13 @@ namespace NumberPlaceMakerForm.Surface
 
             foreach (LockedCandidateGroup lcg in arrColBlockGroup)
             {
-                InputResult Riri = lcg.NewTurples(nNumberOfGroups, bNavigation, bOutput, bAlert);
-                if (Riri == InputResult.Success)
+                InputResult result = lcg.NewTurples(nNumberOfGroups, bNavigation, bOutput, bAlert);
+                if (result == InputResult.Success)
                 {
-                    if (bNavigation) return Riri;
-                    ir = Riri;
+                    if (bNavigation) return result;
+                    ir = result;
                 }
-                else if (Riri == InputResult.Error)
+                else if (result == InputResult.Error)
                 {
                     return InputResult.Error;
                 }
@@ -648,13 +648,13 @@ namespace NumberPlaceMakerForm.Surface
             }
             foreach (LockedCandidateGroup lcg in arrRowBlockGroup)
             {
-                InputResult Riri = lcg.NewTurples(nNumberOfGroups, bNavigation, bOutput, bAlert);
-                if (Riri == InputResult.Success)
+                InputResult result = lcg.NewTurples(nNumberOfGroups, bNavigation, bOutput, bAlert);
+                if (result == InputResult.Success)
                 {
-                    if (bNavigation) return Riri;
-                    ir = Riri;
+                    if (bNavigation) return result;
+                    ir = result;
                 }
-                else if (Riri == InputResult.Error)
+                else if (result == InputResult.Error)
                 {
                     return InputResult.Error;
                 }
