@@ -665,7 +665,7 @@ namespace NumberPlaceMakerForm
         #endregion
 
         PasetFromClipBoardWindow PFCBW = new PasetFromClipBoardWindow(this, clipBoardValue);
-        if(PFCBW.nNumberOfQuestions < 10)
+        if(PFCBW.nQuestionCount < 10)
         {
           return;
         }

@@ -8,7 +8,7 @@ namespace NumberPlaceMakerForm
     {
         int[,] arrQuestion;
         DefaultWindow DW; 
-        public int nNumberOfQuestions { get; private set; }
+        public int nQuestionCount { get; private set; }
 
         public PasetFromClipBoardWindow(DefaultWindow DW, string s) 
         {
@@ -26,7 +26,7 @@ namespace NumberPlaceMakerForm
             }
 
             //analyze input string
-            i = j = this.nNumberOfQuestions = 0;
+            i = j = this.nQuestionCount = 0;
             foreach (char ch in s)
             {
                 switch (ch)
@@ -34,47 +34,47 @@ namespace NumberPlaceMakerForm
                     case '1':
                         this.arrQuestion[i, j] = 1;
                         i++;
-                        this.nNumberOfQuestions++;
+                        this.nQuestionCount++;
                         break;
                     case '2':
                         this.arrQuestion[i, j] = 2;
                         i++;
-                        this.nNumberOfQuestions++;
+                        this.nQuestionCount++;
                         break;
                     case '3':
                         this.arrQuestion[i, j] = 3;
                         i++;
-                        this.nNumberOfQuestions++;
+                        this.nQuestionCount++;
                         break;
                     case '4':
                         this.arrQuestion[i, j] = 4;
                         i++;
-                        this.nNumberOfQuestions++;
+                        this.nQuestionCount++;
                         break;
                     case '5':
                         this.arrQuestion[i, j] = 5;
                         i++;
-                        this.nNumberOfQuestions++;
+                        this.nQuestionCount++;
                         break;
                     case '6':
                         this.arrQuestion[i, j] = 6;
                         i++;
-                        this.nNumberOfQuestions++;
+                        this.nQuestionCount++;
                         break;
                     case '7':
                         this.arrQuestion[i, j] = 7;
                         i++;
-                        this.nNumberOfQuestions++;
+                        this.nQuestionCount++;
                         break;
                     case '8':
                         this.arrQuestion[i, j] = 8;
                         i++;
-                        this.nNumberOfQuestions++;
+                        this.nQuestionCount++;
                         break;
                     case '9':
                         this.arrQuestion[i, j] = 9;
                         i++;
-                        this.nNumberOfQuestions++;
+                        this.nQuestionCount++;
                         break;
                     case '.': case '0':
                         i++;

@@ -100,7 +100,7 @@ public class BoardTests
 
         var DW = UI.Start();
         var paste = new PasetFromClipBoardWindow(DW, text);
-        Assert.Equal(UI.LockedCandidatePuzzle.Count(c => c != '0'), paste.nNumberOfQuestions);
+        Assert.Equal(UI.LockedCandidatePuzzle.Count(c => c != '0'), paste.nQuestionCount);
         paste.Show();
         UI.Find<Button>(paste, "OK").PerformClick();
         UI.PumpUntil(() => DW.CurrentFormState == FormState.Default && DW.BS.bSolved);
