@@ -17,7 +17,7 @@ namespace NumberPlaceMakerForm
         List<int> AvailableNumberList;
 
         //whether or not state is Question-Input or Answer-Input
-        bool bIsQuesiton;
+        bool bIsQuestion;
 
         //drawing parameter
         int nMargin = 5; //margin in picture box
@@ -30,7 +30,7 @@ namespace NumberPlaceMakerForm
         public InputButtons()
         {
             //default
-            this.bIsQuesiton = false;
+            this.bIsQuestion = false;
             //set size
             this.Size = new Size(nMargin * 2 + nButtonSize * 3, nMargin * 2 + nButtonSize * 10);
 
@@ -99,7 +99,7 @@ namespace NumberPlaceMakerForm
                 this.Disable();
                 return;
             }
-            this.bIsQuesiton = bIsQuestion;
+            this.bIsQuestion = bIsQuestion;
 
             //set parameter
             this.AvailableNumberList = EnableNumberList;
@@ -113,7 +113,7 @@ namespace NumberPlaceMakerForm
             {
                 if (i < 26)
                 {
-                    if (!this.bIsQuesiton)
+                    if (!this.bIsQuestion)
                     {
                         g.FillRectangle(Brushes.Khaki, nMargin + nButtonSize * ((i - 1) / 10) + 2, nMargin + nButtonSize * ((i - 1) % 10) + 2, nButtonSize - 3, nButtonSize - 3);
                     }
@@ -170,7 +170,7 @@ namespace NumberPlaceMakerForm
             else if (n == 26)
             {
                 //「消」は与条件のあるマスでだけ有効
-                if (this.bIsQuesiton) this.BS.DW.InputOutsideFunc(0);
+                if (this.bIsQuestion) this.BS.DW.InputOutsideFunc(0);
                 return;
             }
             else
@@ -186,12 +186,12 @@ namespace NumberPlaceMakerForm
         public void Disable()
         {
             Graphics g = Graphics.FromImage(this.CurrentImage);
-            this.bIsQuesiton = false;
+            this.bIsQuestion = false;
             g.DrawImage(this.UnabledImage, new Point(0, 0));
             this.Image = this.CurrentImage;
             this.Invalidate();
             this.AvailableNumberList = null;
-            this.bIsQuesiton = false;
+            this.bIsQuestion = false;
             g.Dispose();
         }
 
