@@ -53,7 +53,7 @@ namespace NumberPlaceMakerForm
           FormStateStack.Pop();
           if(CurrentFormState == FormState.Navigation)
           {
-            NaviWindow.ShowNext3();
+            NaviWindow.ShowSearchResult();
           }
           break;
           

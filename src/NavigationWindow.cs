@@ -79,8 +79,8 @@ namespace NumberPlaceMakerForm
             do
             {
                 //before large surface shows the alert
-                InputResult nds = await Task.Run(() => { return this.BS.NavigationShowNext2(this); });
-                switch (nds)
+                InputResult result = await Task.Run(() => { return this.BS.NavigationShowNext2(this); });
+                switch (result)
                 {
                     case InputResult.Success:
                         if( this.CurrentND != null)
@@ -105,7 +105,7 @@ namespace NumberPlaceMakerForm
             this.DW.PopFormStateFunc();
         }
 
-        public void ShowNext3()
+        public void ShowSearchResult()
         {
             switch (this.SearchNextNavigationResult)
             {
