@@ -134,7 +134,7 @@ namespace NumberPlaceMakerForm
         //change the setting when show navigation detail
         void ShowMoreExplanation() 
         {
-            if (this.BS.NavigaitonShowDetail2(this) == InputResult.Success)
+            if (this.BS.NavigationShowDetail2(this) == InputResult.Success)
             {
                 this.ShowCurrentNavigation();
             }

@@ -1517,7 +1517,7 @@ namespace NumberPlaceMakerForm.Surface
             }
         }
 
-        public InputResult NavigaitonShowDetail2(INavigationElement navi)
+        public InputResult NavigationShowDetail2(INavigationElement navi)
         {
             if (nCurrentNDSNumber != -1)
             {
