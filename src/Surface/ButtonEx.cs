@@ -168,7 +168,7 @@ namespace NumberPlaceMakerForm.Surface
         }
 
         public ButtonEx(BigSurface BS, int X, int Y, PossibilityObject[] arrPossibility)
-            : base(BS, (SmallSurface)null, arrPossibility, ButtonAttribute.RealButton)
+            : base(BS, null, arrPossibility, ButtonAttribute.RealButton)
         {
             this.BS = BS;
 
@@ -254,7 +254,7 @@ namespace NumberPlaceMakerForm.Surface
 
         public PossibilityObject GetPossibilityObject(int n)
         {
-            return (object)this.arrPossibility[n - 1] as PossibilityObject;
+            return this.arrPossibility[n - 1] as PossibilityObject;
         }
 
         public InputResult Disable(int n, bool bAlert)
@@ -306,7 +306,7 @@ namespace NumberPlaceMakerForm.Surface
 			{
 				POHS.Add(this.GetPossibilityObject(n));
 			}
-			return base.GetDGP((IEnumerable<PossibilityObject>)POHS);
+			return base.GetDGP(POHS);
 		}
 
         public bool IsExist(int n)
@@ -588,7 +588,7 @@ namespace NumberPlaceMakerForm.Surface
             if (this.nPossibilityCount == 1)
             {
                 var ansnum = this.GetPossibleNumberList()[0];
-                var PO = (PossibilityObject)(object)this.arrPossibility[ansnum - 1];
+                var PO = (PossibilityObject)this.arrPossibility[ansnum - 1];
 
                 if (bNavigation)
                 {
