@@ -154,9 +154,9 @@ namespace NumberPlaceMakerForm.Surface
                     nd.sContent = "表示中のグループにおいて、" + n.ToString() + "が入り得るのは、マス" + bxResult.ToString() +
                         "のみです。\n従って、このマスの解は" + n.ToString() + "に確定します。";
 
-                    nd.AddButtonColor(g, Color.LightGreen);
+                    nd.AddButtonColor(g, ColorSelector.SubColor_Green);
                     nd.ClearButtonColor(bxResult);
-                    nd.AddButtonColor(bxResult, Color.Lime);
+                    nd.AddButtonColor(bxResult, ColorSelector.MainColor_Green);
 
                     nd.AddPossibilityColor(GetPossibilityObject(bxResult), ColorSelector.AnswerPossibilityColor);
 
