@@ -137,11 +137,11 @@ namespace NumberPlaceMakerForm.Surface
                 Navigation.NavigationDataSet NDS = new Navigation.NavigationDataSet(BS);
                 NDS.AddEO(new Navigation.SetAnswerEditOrder(poAnswerCandidate));
 
-                foreach (PossibilityBase tpsn in arrPossibility)
+                foreach (PossibilityBase PB in arrPossibility)
                 {
-                    if (!tpsn.Equals(poAnswerCandidate))
+                    if (!PB.Equals(poAnswerCandidate))
                     {
-                        NDS.AddYieldNDS(tpsn.ReasonNDSList);
+                        NDS.AddYieldNDS(PB.ReasonNDSList);
                     }
                 }
 
